@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Declares no members, so it carries no state or behaviour.
+/// </summary>
+public class kPlayer
+{
+}
