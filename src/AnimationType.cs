@@ -1,0 +1,7 @@
+public enum AnimationType
+{
+    TopToBottom,
+    BottomToTop,
+    LeftToRight,
+    RightToLeft
+}

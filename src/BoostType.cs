@@ -1,0 +1,5 @@
+public enum BoostType
+{
+    InstantCash = 0,
+    EarningMultiplier = 1
+}

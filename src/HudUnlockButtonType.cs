@@ -1,0 +1,6 @@
+public enum HudUnlockButtonType
+{
+    FarmOverview,
+    Market,
+    AdsBoost
+}

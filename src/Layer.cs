@@ -1,0 +1,6 @@
+public enum Layer
+{
+    Bottom,
+    Middle,
+    Top
+}

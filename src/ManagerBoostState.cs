@@ -1,0 +1,6 @@
+public enum ManagerBoostState
+{
+    Ready,
+    Boosting,
+    Waiting
+}

@@ -1,0 +1,6 @@
+public enum ManagerType
+{
+    Farmer,
+    Tractor,
+    MiniVan
+}

@@ -1,0 +1,6 @@
+public enum UnlockBarrierState
+{
+    Inactive,
+    Active,
+    Complete
+}

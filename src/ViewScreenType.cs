@@ -1,0 +1,5 @@
+public enum ViewScreenType
+{
+    FullScreen,
+    Dialog
+}
