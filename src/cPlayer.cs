@@ -266,7 +266,7 @@ public class cPlayer : Singleton<cPlayer>
         Singleton<cMasterPrefs>.Instance.SaveBarrierUnlock(barrierUnlock);
     }
 
-	public void ReduceBarrierUnlockTime(int timeInSeconds, int adCooldownTime)
+	public void ReduceBarrierUnlockTime(int timeInSeconds, int adCooldownTime = 0)
     {
 		ReduceBarrierUnlockTime(timeInSeconds, adCooldownTime, CurrentSelectedContinentID, CurrentSelectedRegionID);
     }
@@ -769,7 +769,7 @@ public class cPlayer : Singleton<cPlayer>
         int regionIndex = (int)regionID;
         _player.ContinentsList[continentIndex].RegionList[regionIndex].PlayerMiniVan.ManagerID = managerID;
 
-        Singleton<cManager>.Instance.UnassignManager(continentsID, regionID, managerID);
+        Singleton<cManager>.Instance.AssignManager(continentsID, regionID, managerID);
 
 		Singleton<cMasterPrefs>.Instance.SaveRegions(_player.ContinentsList[continentIndex].ContinentName, _player.ContinentsList[continentIndex].RegionList);
         UpdateIdleCash();

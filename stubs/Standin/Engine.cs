@@ -172,7 +172,7 @@ namespace Standin
             {
                 IDumpable dumpable = component as IDumpable;
                 Behaviour behaviour = component as Behaviour;
-                if (dumpable != null && ((object)behaviour == null || behaviour.m_enabled))
+                if (dumpable != null && ((object)behaviour == null || behaviour.m_enabled) && !string.IsNullOrEmpty(dumpable.DumpInfo))
                 {
                     text.Append(' ').Append(dumpable.DumpInfo);
                 }

@@ -1,0 +1,57 @@
+using UnityEngine;
+
+/// <summary>
+/// The buy-farm patch at the end of the farm column, showing the next farm's coin price (and the
+/// gem price when it is below the gem cutoff).
+/// </summary>
+public class vUnlockFarmPatch
+{
+    private rUnlockFarmPatch patchRefs;
+
+    public void Open(double unlockCost)
+    {
+        GameObject patchObject = Object.Instantiate(Resources.Load<GameObject>("UnlockFarmPatch"));
+        patchObject.name = "UnlockFarmPatch";
+        patchObject.transform.SetParent(Singleton<cGameplay>.Instance.GetFarmPatchParent(), false);
+        patchRefs = patchObject.GetComponent<rUnlockFarmPatch>();
+        // The prefab's layout: each button holds its price.
+        patchRefs.costText.transform.SetParent(patchRefs.unlockFarmPatchButton.transform, false);
+        patchRefs.coinImg.transform.SetParent(patchRefs.unlockFarmPatchButton.transform, false);
+        patchRefs.superCashCostText.transform.SetParent(patchRefs.unlockFarmPatchSuperCashButton.transform, false);
+        ResetForNextPatch(unlockCost);
+    }
+
+    public void Close()
+    {
+        if (patchRefs != null)
+        {
+            patchRefs.RemoveTutorialArrow();
+            Object.Destroy(patchRefs.gameObject);
+            patchRefs = null;
+        }
+    }
+
+    /// <summary>
+    /// Moves the patch below the newest farm with the next farm's price. A negative price means no
+    /// farm is left to buy, and the patch hides.
+    /// </summary>
+    public void ResetForNextPatch(double unlockCost)
+    {
+        patchRefs.transform.SetAsLastSibling();
+        patchRefs.gameObject.SetActive(unlockCost >= 0);
+        patchRefs.SetUnlockCoinsCost(unlockCost);
+        double superCashCost = Singleton<cGameplay>.Instance.GetSuperCashToUnlockFarm(unlockCost);
+        patchRefs.SetUnlockSuperCashCost(superCashCost, !Singleton<cGameplay>.Instance.ExceedsLimitsToUnlockFarm(superCashCost));
+    }
+
+    public void SetUnlockButtonActive(bool flag)
+    {
+        patchRefs.unlockFarmPatchButton.interactable = flag;
+        patchRefs.unlockFarmPatchSuperCashButton.interactable = flag;
+    }
+
+    public void AddTutorialArrow()
+    {
+        patchRefs.AddTutorialArrow();
+    }
+}
