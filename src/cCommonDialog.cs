@@ -77,6 +77,9 @@ public class cCommonDialog : Singleton<cCommonDialog>
             this.onButton = onButton;
             GameObject viewObject = Singleton<cViewStack>.Instance.CreateView("CommonDialog", GameState.GamePlay, Singleton<cCommonDialog>.Instance.CloseCommonDialog, ViewScreenType.Dialog, Layer.Top, false);
             dialogRefs = viewObject.GetComponent<rCommonDialog>();
+            // The prefab's layout: the button holds its text and icon.
+            dialogRefs.dialogButtonText.transform.SetParent(dialogRefs.dialogButton.transform, false);
+            dialogRefs.dialogButtonIcon.transform.SetParent(dialogRefs.dialogButton.transform, false);
             dialogRefs.titleText.text = title;
             dialogRefs.messageText.text = message;
             dialogRefs.icon.sprite = icon;

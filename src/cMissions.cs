@@ -3,52 +3,14 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Missions run one at a time in table order. The current one's progress is saved through
-/// cMasterPrefs under its ID; a completed mission is claimed from the HUD's mission bar for its
-/// gems, and the next one begins.
+/// Missions (cEconomyReader.MissionsList) run one at a time in order. The current one's progress
+/// is saved through cMasterPrefs under its ID; a completed mission is claimed from the HUD's
+/// mission bar for its reward, and the next one begins.
 /// </summary>
 public class cMissions : Singleton<cMissions>
 {
-    /// <summary>
-    /// One row of the mission table. Secondary narrows the mission: the farm number for
-    /// UpgradeFarm, the region for UnlockCrop; -1 otherwise.
-    /// </summary>
-    public class MissionInfo
-    {
-        public MissionCategory Category;
-        public double Target;
-        public int Secondary;
-        public int Reward;
-
-        public MissionInfo(MissionCategory category, double target, int secondary, int reward)
-        {
-            Category = category;
-            Target = target;
-            Secondary = secondary;
-            Reward = reward;
-        }
-    }
-
-    /// <summary>
-    /// Index = mission ID; descriptions are the LanguageFile keys MissionDescription&lt;ID&gt;.
-    /// </summary>
-    private static readonly List<MissionInfo> kMissions = new List<MissionInfo>
-    {
-        new MissionInfo(MissionCategory.UpgradeFarm, 10, 1, 5),
-        new MissionInfo(MissionCategory.AddFarm, 2, -1, 5),
-        new MissionInfo(MissionCategory.CollectionLevel, 5, -1, 5),
-        new MissionInfo(MissionCategory.ShippingLevel, 5, -1, 5),
-        new MissionInfo(MissionCategory.AddFarm, 3, -1, 10),
-        new MissionInfo(MissionCategory.BirdTap, 1, -1, 10),
-        new MissionInfo(MissionCategory.UpgradeFarm, 10, 2, 10),
-        new MissionInfo(MissionCategory.ApplyManagerBoosts, 1, -1, 10),
-        new MissionInfo(MissionCategory.IdleCash, 5, -1, 15),
-        new MissionInfo(MissionCategory.AddFarm, 5, -1, 15),
-        new MissionInfo(MissionCategory.UnlockCrop, 1, (int)RegionID.Tomatto, 25),
-    };
-
     private mPlayerMission _mission;
-    private MissionInfo _info;
+    private mMission _info;
     private rMissionBar _bar;
 
     public mPlayerMission CurrentMission
@@ -69,10 +31,11 @@ public class cMissions : Singleton<cMissions>
     private void StartMission(int id)
     {
         _mission = Singleton<cMasterPrefs>.Instance.LoadMissionState(id);
-        _info = id < kMissions.Count ? kMissions[id] : null;
+        List<mMission> missions = Singleton<cEconomyReader>.Instance.MissionsList;
+        _info = id < missions.Count ? missions[id] : null;
         if (_info != null && !_mission.Completed)
         {
-            SetProgress(_info.Category, GetGameValue(_info), _info.Secondary);
+            SetProgress(_info.Category, GetGameValue(_info), _info.SecondaryValue);
         }
         UpdateBar();
     }
@@ -82,7 +45,7 @@ public class cMissions : Singleton<cMissions>
     /// cash, crops), so a mission that starts already met completes at once. Counted missions
     /// start at 0.
     /// </summary>
-    private double GetGameValue(MissionInfo info)
+    private double GetGameValue(mMission info)
     {
         cPlayer player = Singleton<cPlayer>.Instance;
         switch (info.Category)
@@ -92,7 +55,7 @@ public class cMissions : Singleton<cMissions>
             case MissionCategory.UpgradeFarm:
                 foreach (mPlayerFarm farm in player.GetPlayerFarms())
                 {
-                    if (farm.FarmNumber == info.Secondary)
+                    if (farm.FarmNumber == info.SecondaryValue)
                     {
                         return farm.Level;
                     }
@@ -105,7 +68,7 @@ public class cMissions : Singleton<cMissions>
             case MissionCategory.IdleCash:
                 return player.GetIdleCash();
             case MissionCategory.UnlockCrop:
-                return player.CheckRegionUnlocked(ContinentID.Crops, (RegionID)info.Secondary) ? 1 : 0;
+                return player.CheckRegionUnlocked(ContinentID.Crops, (RegionID)info.SecondaryValue) ? 1 : 0;
             default:
                 return 0;
         }
@@ -124,7 +87,7 @@ public class cMissions : Singleton<cMissions>
     /// </summary>
     public void SetProgress(MissionCategory category, double value, int secondary)
     {
-        if (!IsCurrentCategory(category) || _info.Secondary != secondary)
+        if (!IsCurrentCategory(category) || _info.SecondaryValue != secondary)
         {
             return;
         }
@@ -150,9 +113,9 @@ public class cMissions : Singleton<cMissions>
 
     private void SaveProgress()
     {
-        if (_mission.CurrentPrimaryValue >= _info.Target)
+        if (_mission.CurrentPrimaryValue >= _info.PrimaryValue)
         {
-            _mission.CurrentPrimaryValue = _info.Target;
+            _mission.CurrentPrimaryValue = _info.PrimaryValue;
             _mission.Completed = true;
         }
         Singleton<cMasterPrefs>.Instance.SaveMissionState(_mission);
@@ -171,7 +134,7 @@ public class cMissions : Singleton<cMissions>
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.ButtonClick);
         _mission.Claimed = true;
         Singleton<cMasterPrefs>.Instance.SaveMissionState(_mission);
-        Singleton<cHUD>.Instance.AnimateReward(_info.Reward, RewardType.SuperCash);
+        Singleton<cHUD>.Instance.AnimateReward(_info.RewardAmount, _info.RewardType);
 
         Singleton<cMasterPrefs>.Instance.CurrentMissionID = _mission.ID + 1;
         StartMission(Singleton<cMasterPrefs>.Instance.CurrentMissionID);
@@ -194,11 +157,13 @@ public class cMissions : Singleton<cMissions>
             return;
         }
         _bar.missionIcon.sprite = Singleton<cUtils>.Instance.GetMissionIconSprite(_info.Category);
-        _bar.descriptionText.text = Singleton<cLanguage>.Instance.GetText(kLanguage.kMissionDescription, _mission.ID);
-        _bar.progressText.text = GetProgressString(_mission.CurrentPrimaryValue) + "/" + GetProgressString(_info.Target);
-        _bar.rewardText.text = "Reward: " + _info.Reward + " gems";
+        // The description holds {0} for the value to reach and {1} for the farm or crop.
+        string description = Singleton<cLanguage>.Instance.GetText(kLanguage.kMissionDescription, _mission.ID);
+        _bar.descriptionText.text = string.Format(description, GetProgressString(_info.PrimaryValue), _info.SecondaryValue);
+        _bar.progressText.text = GetProgressString(_mission.CurrentPrimaryValue) + "/" + GetProgressString(_info.PrimaryValue);
+        _bar.rewardText.text = "Reward: " + Singleton<cUtils>.Instance.GetUICurrency(_info.RewardAmount) + (_info.RewardType == RewardType.SuperCash ? " gems" : " coins");
         _bar.progressBar.Value = (float)_mission.CurrentPrimaryValue;
-        _bar.progressBar.MaxValue = (float)_info.Target;
+        _bar.progressBar.MaxValue = (float)_info.PrimaryValue;
         _bar.claimButton.gameObject.SetActive(true);
         _bar.claimButton.interactable = _mission.Completed && !_mission.Claimed;
     }

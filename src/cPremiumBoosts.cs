@@ -54,7 +54,7 @@ public class cPremiumBoosts : Singleton<cPremiumBoosts>
 		ApplyBoost (boost);
 
 		if (_shopView != null)
-			_shopView.PopulateBoosts (Singleton<cEconomyReader>.Instance.PremiumBoostsList);
+			_shopView.UpdateBoosts (Singleton<cEconomyReader>.Instance.PremiumBoostsList);
 		UpdateGems ();
 	}
 

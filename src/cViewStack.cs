@@ -64,7 +64,6 @@ public class cViewStack : Singleton<cViewStack>
         viewObject.name = prefabName;
         viewObject.transform.SetParent(parent, false);
         viewObject.transform.SetAsLastSibling();
-        viewObject.SetActive(true);
 
         ViewEntry entry = new ViewEntry();
         entry.viewObject = viewObject;

@@ -1,12 +1,12 @@
 /// <summary>
 /// Game milestones feed the current mission through these. Each does nothing unless the current
-/// mission is of its kind.
+/// mission is of its kind (and, for a farm's level or a crop, names that farm or crop; else 0).
 /// </summary>
 public class eMissionEvents
 {
     public static void UpdateAddFarmMission(int farmsCount)
     {
-        Singleton<cMissions>.Instance.SetProgress(MissionCategory.AddFarm, farmsCount, -1);
+        Singleton<cMissions>.Instance.SetProgress(MissionCategory.AddFarm, farmsCount, 0);
     }
 
     public static void UpdateUpgradeFarmMission(int farmNumber, int farmLevel)
@@ -16,12 +16,12 @@ public class eMissionEvents
 
     public static void UpdateCollectionLevelMission(int tractorLevel)
     {
-        Singleton<cMissions>.Instance.SetProgress(MissionCategory.CollectionLevel, tractorLevel, -1);
+        Singleton<cMissions>.Instance.SetProgress(MissionCategory.CollectionLevel, tractorLevel, 0);
     }
 
     public static void UpdateShippingLevelMission(int miniVanLevel)
     {
-        Singleton<cMissions>.Instance.SetProgress(MissionCategory.ShippingLevel, miniVanLevel, -1);
+        Singleton<cMissions>.Instance.SetProgress(MissionCategory.ShippingLevel, miniVanLevel, 0);
     }
 
     public static void UpdateIdleCashMission()
@@ -29,7 +29,7 @@ public class eMissionEvents
         // Idle cash is read only when it matters, since this runs on every income change.
         if (Singleton<cMissions>.Instance.IsCurrentCategory(MissionCategory.IdleCash))
         {
-            Singleton<cMissions>.Instance.SetProgress(MissionCategory.IdleCash, Singleton<cPlayer>.Instance.GetIdleCash(), -1);
+            Singleton<cMissions>.Instance.SetProgress(MissionCategory.IdleCash, Singleton<cPlayer>.Instance.GetIdleCash(), 0);
         }
     }
 

@@ -272,6 +272,7 @@ public class vGameplay
         miniVan.amountCollected.transform.SetParent(miniVan.amountObject.transform, false);
         miniVan.coinImg.transform.SetParent(miniVan.amountObject.transform, false);
         miniVan.fillbarImage.transform.SetParent(miniVan.fillbar.transform, false);
+        miniVan.sackFillImage.gameObject.SetActive(false);
         gameplayReferences.miniVanButtonExtension.gameObject.SetActive(true);
         return miniVan;
     }
@@ -475,6 +476,7 @@ public class rGameplay : MonoBehaviour
     public RectTransform world;
     public RectTransform farmPatchParent;
     public Text stockpileText;
+    public eTree tree;
 
     public RectTransform tractor;
     public RectTransform tractorClickArea;
@@ -520,6 +522,7 @@ public class rGameplay : MonoBehaviour
         Nest(world, scrollRect.content);
         Nest(farmPatchParent, world);
         Nest(stockpileText.transform, world);
+        Nest(tree.transform, world);
 
         tractor.name = "Tractor";
         if (tractor.GetComponent<Button>() == null)

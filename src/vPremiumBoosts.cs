@@ -8,7 +8,7 @@ using UnityEngine;
 public class vPremiumBoosts
 {
 	private rPremiumBoosts viewRefs;
-	private List<GameObject> boostRows = new List<GameObject> ();
+	private List<rPremiumBoostCell> boostCells = new List<rPremiumBoostCell> ();
 
 	public void Open ()
 	{
@@ -42,25 +42,31 @@ public class vPremiumBoosts
 		viewRefs.gemsText.text = gems.ToString ();
 	}
 
-	/// <summary>
-	/// Rebuilt after each purchase, since an instant cash amount follows the idle cash.
-	/// </summary>
 	public void PopulateBoosts (List<mPremiumBoost> boosts)
 	{
-		foreach (GameObject row in boostRows)
-		{
-			row.SetActive (false);
-			Object.Destroy (row);
-		}
-		boostRows.Clear ();
-
 		for (int i = 0; i < boosts.Count; i++)
 		{
 			mPremiumBoost boost = boosts [i];
 			GameObject rowObject = AddRow (viewRefs.boostCellPrefab.gameObject, "boost" + i);
-			boostRows.Add (rowObject);
 
 			rPremiumBoostCell cell = rowObject.GetComponent<rPremiumBoostCell> ();
+			cell.costText.text = boost.Cost.ToString ();
+			cell.buyButton.onClick.AddListener (() => Singleton<cPremiumBoosts>.Instance.BuyBoost (boost));
+			boostCells.Add (cell);
+		}
+
+		UpdateBoosts (boosts);
+	}
+
+	/// <summary>
+	/// Called again after each purchase, since an instant cash amount follows the idle cash.
+	/// </summary>
+	public void UpdateBoosts (List<mPremiumBoost> boosts)
+	{
+		for (int i = 0; i < boostCells.Count; i++)
+		{
+			mPremiumBoost boost = boosts [i];
+			rPremiumBoostCell cell = boostCells [i];
 			string time = Singleton<cUtils>.Instance.GetUITimeFormat (boost.Time).Trim ();
 
 			if (boost.Type == BoostType.InstantCash)
@@ -73,9 +79,6 @@ public class vPremiumBoosts
 				cell.titleText.text = "x" + boost.Multiplier + " Earnings";
 				cell.descriptionText.text = "for " + time;
 			}
-
-			cell.costText.text = boost.Cost.ToString ();
-			cell.buyButton.onClick.AddListener (() => Singleton<cPremiumBoosts>.Instance.BuyBoost (boost));
 		}
 	}
 
