@@ -266,7 +266,7 @@ public class cPlayer : Singleton<cPlayer>
         Singleton<cMasterPrefs>.Instance.SaveBarrierUnlock(barrierUnlock);
     }
 
-	public void ReduceBarrierUnlockTime(int timeInSeconds, int adCooldownTime = 0)
+	public void ReduceBarrierUnlockTime(int timeInSeconds, int adCooldownTime = kGame.kBarrierAdCooldownTime)
     {
 		ReduceBarrierUnlockTime(timeInSeconds, adCooldownTime, CurrentSelectedContinentID, CurrentSelectedRegionID);
     }

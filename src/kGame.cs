@@ -47,5 +47,6 @@ public class kGame
 	public const float kMinGameplayScrollableValue = 0.114285715f;
 	public const float kMinGameplayButtonValue = 0.01f;
 	public const float kMinTweenTime = 0.033333335f;
+	public const int kBarrierAdCooldownTime = 300;
 	#endregion
 }
