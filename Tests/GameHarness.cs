@@ -31,29 +31,22 @@ namespace Tests
             Standin.Engine.Run(5f);
         }
 
-        /// <summary>Boots a new save and plays the tutorial to its end (farm 1 bought, tractor, van, one upgrade).</summary>
+        /// <summary>Boots a new save and plays the tutorial to its end: farm 1 bought, harvested, carried, delivered and upgraded once.</summary>
         public static void StartAfterTutorial()
         {
             StartNew();
             Tap("TutorialDialog/closeButton");
             Tap("UnlockFarmPatch/unlockFarmPatchButton");
+            Tap("FarmPatch1/Farmer1");
+            Standin.Engine.Run(20f);
+            Tap("Tractor");
+            Standin.Engine.Run(30f);
+            Tap("MiniVan1/miniVanButton");
+            Standin.Engine.Run(30f);
+            Tap("FarmPatch1/upgradeButton");
             Standin.Engine.Run(1f);
-            for (int step = 3; step <= 7 && !Singleton<cMasterPrefs>.Instance.IsTutorialComplete; step++)
-            {
-                PlayTutorialStep();
-            }
+            Tap("TutorialDialog/closeButton");
             Assert.True(Singleton<cMasterPrefs>.Instance.IsTutorialComplete, Standin.Engine.Dump());
-        }
-
-        static void PlayTutorialStep()
-        {
-            foreach (string path in new[] { "TutorialDialog/closeButton", "FarmPatch1/farmer0", "Tractor", "MiniVan1", "FarmPatch1/upgradeButton" })
-            {
-                if (Standin.Engine.Tap(path))
-                {
-                    Standin.Engine.Run(30f);
-                }
-            }
         }
 
         public static void Tap(string path)
