@@ -249,6 +249,7 @@ public class cGameAudio : Singleton<cGameAudio>
 
         AudioSource audioSource = audioGameObject.AddComponent<AudioSource>();
         audioSourceDict.Add((int)soundClip, audioSource);
+        audioSource.clip = GetAudioClip(soundClip);
         audioSource.loop = true;
         if (!masterPrefsInstance.IsSoundOn)
         {
