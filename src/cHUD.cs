@@ -107,12 +107,13 @@ public class cHUD : Singleton<cHUD>
     }
 
     /// <summary>
-    /// The multiplier and its time show only while a boost runs.
+    /// The multiplier and its time show only while a boost runs; the idle cash follows its end.
     /// </summary>
     public void ManageBoostObjects(bool active)
     {
         hudRefs.boostFactorText.gameObject.SetActive(active);
         hudRefs.boostTimeText.gameObject.SetActive(active);
+        UpdateIdleCash();
     }
 
     /// <summary>

@@ -832,9 +832,10 @@ public class cPlayer : Singleton<cPlayer>
     /// </summary>
     public double GetIdleCash(ContinentID continentsID, RegionID regionID)
     {
-        // The region boost is multiplied by the summed premium multiplier. A product of 0 or less
-        // falls back to 1.
-        int boostMultiplier = Singleton<cMasterPrefs>.Instance.LoadBoost(continentsID, regionID).BoostMultiplier * PremiumBoostMultiplier;
+        // The region boost (while its end time is ahead) is multiplied by the summed premium
+        // multiplier. A product of 0 or less falls back to 1.
+        mPlayerBoost regionBoost = Singleton<cMasterPrefs>.Instance.LoadBoost(continentsID, regionID);
+        int boostMultiplier = (regionBoost.BoostEndTime > Singleton<cUtils>.Instance.GetSystemTimeNow() ? regionBoost.BoostMultiplier : 1) * PremiumBoostMultiplier;
         if (boostMultiplier <= 0)
             boostMultiplier = 1;
 
