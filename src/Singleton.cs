@@ -20,11 +20,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
                     GameObject singleton = new GameObject("(singleton) " + typeof(T));
                     _instance = singleton.AddComponent<T>();
                     DontDestroyOnLoad(singleton);
-                    Singleton<T> created = _instance as Singleton<T>;
-                    if (created != null)
-                    {
-                        created.Initialize();
-                    }
+                    (_instance as Singleton<T>).Initialize();
                 }
             }
             return _instance;

@@ -31,23 +31,21 @@ public class cAnimation : Singleton<cAnimation>
     /// Slides the target from startPosition to endPosition over time: TopToBottom and BottomToTop
     /// on local y, LeftToRight and RightToLeft on local x.
     /// </summary>
-    public Tween PlayAnimation(AnimationType type, Transform target, float time, float startPosition, float endPosition)
+    public void PlayAnimation(AnimationType type, Transform target, float time, float startPosition, float endPosition)
     {
         Vector3 position = target.localPosition;
-        Tween tween;
         if (type == AnimationType.TopToBottom || type == AnimationType.BottomToTop)
         {
             position.y = startPosition;
             target.localPosition = position;
-            tween = target.DOLocalMoveY(endPosition, time).SetEase(Ease.Linear);
+            target.DOLocalMoveY(endPosition, time).SetEase(Ease.Linear);
         }
         else
         {
             position.x = startPosition;
             target.localPosition = position;
-            tween = target.DOLocalMoveX(endPosition, time).SetEase(Ease.Linear);
+            target.DOLocalMoveX(endPosition, time).SetEase(Ease.Linear);
         }
-        return tween;
     }
 
     /// <summary>

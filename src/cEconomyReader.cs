@@ -7,7 +7,9 @@ using UnityEngine;
 /// Reads the economy tables into the lists and dictionaries the controllers use. Each table is a
 /// text asset in Resources (src/Resources/&lt;Name&gt;.txt): tab-separated, header row first, numbers
 /// in invariant culture, enums by name. Level tables hold one row per band of levels between two
-/// boost levels; Open expands them to one entry per level (list index = level - 1).
+/// boost levels; Open expands them to one entry per level (list index = level - 1). Columns that
+/// only number the rows (farm, slot, day, mission ID, cost column) are for people reading the
+/// file: rows are taken in order.
 /// </summary>
 public class cEconomyReader : Singleton<cEconomyReader>
 {
@@ -243,27 +245,19 @@ public class cEconomyReader : Singleton<cEconomyReader>
     }
 
     /// <summary>
-    /// One row per region and prestige, prestiges of a region in order.
+    /// One row per region: its first unlock (prestige 0, the only one the game reads).
     /// </summary>
     private void LoadRegions()
     {
         _regionUnlockInfoDictionary = new Dictionary<string, mRegionUnlockInfo>();
         foreach (string[] row in ReadTable("RegionUnlockInfo"))
         {
-            ContinentID continentID = ToEnum<ContinentID>(row[0]);
-            RegionID regionID = ToEnum<RegionID>(row[1]);
-            string key = continentID + "-" + regionID;
-
-            if (!_regionUnlockInfoDictionary.ContainsKey(key))
-            {
-                mRegionUnlockInfo regionUnlockInfo = new mRegionUnlockInfo();
-                regionUnlockInfo.ContinentID = continentID;
-                regionUnlockInfo.RegionID = regionID;
-                regionUnlockInfo.RegionName = row[2];
-                _regionUnlockInfoDictionary.Add(key, regionUnlockInfo);
-            }
-
-            _regionUnlockInfoDictionary[key].RegionPrestigeList.Add(new mRegionPrestige(ToInt(row[3]), ToDouble(row[4]), ToFloat(row[5])));
+            mRegionUnlockInfo regionUnlockInfo = new mRegionUnlockInfo();
+            regionUnlockInfo.ContinentID = ToEnum<ContinentID>(row[0]);
+            regionUnlockInfo.RegionID = ToEnum<RegionID>(row[1]);
+            regionUnlockInfo.RegionName = row[2];
+            regionUnlockInfo.RegionPrestigeList.Add(new mRegionPrestige(ToDouble(row[3]), ToFloat(row[4])));
+            _regionUnlockInfoDictionary.Add(regionUnlockInfo.ContinentID + "-" + regionUnlockInfo.RegionID, regionUnlockInfo);
         }
     }
 
@@ -279,12 +273,10 @@ public class cEconomyReader : Singleton<cEconomyReader>
         foreach (string[] row in ReadTable("VideoAdsConfigs"))
         {
             mVideoAdsConfigs configs = new mVideoAdsConfigs();
-            configs.minimunInterval = ToFloat(row[0]);
-            configs.maximumInterval = ToFloat(row[1]);
-            configs.commonRewardPercentage = ToFloat(row[2]);
-            configs.epicRewardPercentage = ToFloat(row[3]);
-            configs.maxPerSession = ToInt(row[4]);
-            configs.maxPerFarm = ToInt(row[5]);
+            configs.commonRewardPercentage = ToFloat(row[0]);
+            configs.epicRewardPercentage = ToFloat(row[1]);
+            configs.maxPerSession = ToInt(row[2]);
+            configs.maxPerFarm = ToInt(row[3]);
             _videoAdsConfigsList.Add(configs);
         }
 
@@ -316,7 +308,7 @@ public class cEconomyReader : Singleton<cEconomyReader>
         _dailyBonusRewardsList = new List<mDailyBonusReward>();
         foreach (string[] row in ReadTable("DailyBonusRewards"))
         {
-            _dailyBonusRewardsList.Add(new mDailyBonusReward { Day = ToInt(row[0]), Type = ToEnum<RewardType>(row[1]), Amount = ToDouble(row[2]) });
+            _dailyBonusRewardsList.Add(new mDailyBonusReward { Type = ToEnum<RewardType>(row[1]), Amount = ToDouble(row[2]) });
         }
 
         _missionsList = new List<mMission>();
@@ -324,7 +316,6 @@ public class cEconomyReader : Singleton<cEconomyReader>
         {
             _missionsList.Add(new mMission
             {
-                ID = ToInt(row[0]),
                 Category = ToEnum<MissionCategory>(row[1]),
                 PrimaryValue = ToDouble(row[2]),
                 SecondaryValue = ToInt(row[3]),
@@ -416,7 +407,6 @@ public class mGemPack
 /// </summary>
 public class mDailyBonusReward
 {
-    public int Day { get; set; }
     public RewardType Type { get; set; }
     public double Amount { get; set; }
 }
@@ -429,7 +419,6 @@ public class mDailyBonusReward
 /// </summary>
 public class mMission
 {
-    public int ID { get; set; }
     public MissionCategory Category { get; set; }
     public double PrimaryValue { get; set; }
     public int SecondaryValue { get; set; }

@@ -121,10 +121,6 @@ public class cHUD : Singleton<cHUD>
     /// </summary>
     public void UpdateForSpinwheelButtonState()
     {
-        if (hudRefs == null)
-        {
-            return;
-        }
         int remainingTime = Singleton<cMasterPrefs>.Instance.GetSpinWheelTime() - Singleton<cUtils>.Instance.GetSystemTimeNow();
         hudRefs.spinWheelTimerText.text = remainingTime > 0 ? Singleton<cUtils>.Instance.GetShortUITimeFormat(remainingTime) : "Spin!";
     }

@@ -51,23 +51,17 @@ public class cInappHelper : Singleton<cInappHelper>
 	}
 
 	/// <summary>
-	/// Grants the pack's gems once: only a purchase still pending is granted, and it is removed
-	/// from the pending list with the grant.
+	/// Grants the pack's gems and removes the purchase from the pending list. Only gem packs are
+	/// registered as products (LoadInAppData), so every purchase names one.
 	/// </summary>
 	public void PurchaseSuccess (mStoreRecipt storeRecipt)
 	{
-		if (!Singleton<cMasterPrefs>.Instance.PendingPurchase.Contains (storeRecipt))
-			return;
-
 		mGemPack gemPack = GetGemPack (storeRecipt.ProductID);
-		if (gemPack != null)
-		{
-			Singleton<cPlayer>.Instance.AddSuperCash (gemPack.Gems);
-			Singleton<cMasterPrefs>.Instance.GemsPurchaseCount++;
-			Singleton<cGameAnalytics>.Instance.SendGemsResourceSourceEvent (gemPack.Gems, "IAP", gemPack.ProductID);
-			PMSServerController.SharedInstance ().SendPurchaseEvent (PMSEventName.iAPPurchased, string.Empty, storeRecipt.ProductID, storeRecipt.CurrencyCode, storeRecipt.PurchasePrice, gemPack.Gems, 1, string.Empty);
-			Singleton<cCommonDialog>.Instance.ShowFloater ("+" + gemPack.Gems + " Gems");
-		}
+		Singleton<cPlayer>.Instance.AddSuperCash (gemPack.Gems);
+		Singleton<cMasterPrefs>.Instance.GemsPurchaseCount++;
+		Singleton<cGameAnalytics>.Instance.SendGemsResourceSourceEvent (gemPack.Gems, "IAP", gemPack.ProductID);
+		PMSServerController.SharedInstance ().SendPurchaseEvent (PMSEventName.iAPPurchased, string.Empty, storeRecipt.ProductID, storeRecipt.CurrencyCode, storeRecipt.PurchasePrice, gemPack.Gems, 1, string.Empty);
+		Singleton<cCommonDialog>.Instance.ShowFloater ("+" + gemPack.Gems + " Gems");
 
 		Singleton<cMasterPrefs>.Instance.RemovePendingPurchase (storeRecipt);
 		Singleton<cPremiumBoosts>.Instance.UpdateGems ();

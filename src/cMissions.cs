@@ -13,11 +13,6 @@ public class cMissions : Singleton<cMissions>
     private mMission _info;
     private rMissionBar _bar;
 
-    public mPlayerMission CurrentMission
-    {
-        get { return _mission; }
-    }
-
     /// <summary>
     /// Loads the saved mission and shows it on the bar. Events that come before this are ignored.
     /// </summary>
@@ -142,10 +137,6 @@ public class cMissions : Singleton<cMissions>
 
     private void UpdateBar()
     {
-        if (_bar == null)
-        {
-            return;
-        }
         if (_info == null)
         {
             _bar.descriptionText.text = "All missions complete!";

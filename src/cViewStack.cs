@@ -12,13 +12,11 @@ public class cViewStack : Singleton<cViewStack>
     private class ViewEntry
     {
         public GameObject viewObject;
-        public GameState state;
         public Action onClose;
         public ViewScreenType type;
         public bool isPersistent;
     }
 
-    private GameObject canvasObject;
     private Dictionary<Layer, Transform> layers;
     private List<ViewEntry> views = new List<ViewEntry>();
     #endregion
@@ -30,11 +28,7 @@ public class cViewStack : Singleton<cViewStack>
     /// </summary>
     public void Open()
     {
-        if (canvasObject != null)
-        {
-            return;
-        }
-        canvasObject = new GameObject("Canvas");
+        GameObject canvasObject = new GameObject("Canvas");
         canvasObject.AddComponent<Canvas>();
         layers = new Dictionary<Layer, Transform>();
         foreach (Layer layer in Enum.GetValues(typeof(Layer)))
@@ -43,12 +37,10 @@ public class cViewStack : Singleton<cViewStack>
             layerObject.transform.SetParent(canvasObject.transform, false);
             layers[layer] = layerObject.transform;
         }
-        views.Clear();
     }
 
     public Transform GetLayer(Layer layer)
     {
-        Open();
         return layers[layer];
     }
 
@@ -67,7 +59,6 @@ public class cViewStack : Singleton<cViewStack>
 
         ViewEntry entry = new ViewEntry();
         entry.viewObject = viewObject;
-        entry.state = state;
         entry.onClose = onClose;
         entry.type = type;
         entry.isPersistent = isPersistent;

@@ -54,27 +54,19 @@ public class mRegionUnlockInfo
 public class mRegionPrestige
 {
     #region Constructors
-    public mRegionPrestige(int prestigeIndex, double unlockCost, float regionMultiplier)
+    public mRegionPrestige(double unlockCost, float regionMultiplier)
     {
-        _prestigeIndex = prestigeIndex;
         _unlockCost = unlockCost;
         _regionMultiplier = regionMultiplier;
     }
     #endregion
 
     #region Member Variables
-    private int _prestigeIndex;
     private double _unlockCost;
     private float _regionMultiplier;
     #endregion
 
     #region Get n Set
-    public int PrestigeIndex
-    {
-        get { return _prestigeIndex; }
-        set { _prestigeIndex = value; }
-    }
-
     public double UnlockCost
     {
         get { return _unlockCost; }

@@ -88,10 +88,6 @@ public class vBoost
     /// </summary>
     private void UpdateNextSpinTime()
     {
-        if (boostRefference == null)
-        {
-            return;
-        }
         int remainingTime = Singleton<cMasterPrefs>.Instance.GetSpinWheelTime() - Singleton<cUtils>.Instance.GetSystemTimeNow();
         if (remainingTime > 0)
         {

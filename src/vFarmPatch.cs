@@ -107,10 +107,6 @@ public class vFarmPatch
     public void CollectCartHarvest(double amount)
     {
         cartHarvestValue -= amount;
-        if (cartHarvestValue < 0)
-        {
-            cartHarvestValue = 0;
-        }
         UpdateCart();
     }
 
@@ -163,11 +159,6 @@ public class vFarmPatch
     /// </summary>
     public void UpdateManagerBoost()
     {
-        if (playerManager == null)
-        {
-            patchRefs.boostTimerText.text = string.Empty;
-            return;
-        }
         if (playerManager.RemainingBoostTime > 0)
         {
             playerManager.CurrentState = ManagerBoostState.Boosting;
@@ -233,10 +224,7 @@ public class vFarmPatch
     {
         BoostAnimation boostAnimation = Object.Instantiate(Singleton<cGameplay>.Instance.GetBoostAnimationEffectObject());
         boostAnimation.transform.SetParent(patchRefs.transform, false);
-        if (playerManager != null)
-        {
-            boostAnimation.SetGlowColor(Singleton<cGameplay>.Instance.GetManagerBoostGlowColor(playerManager.Rank));
-        }
+        boostAnimation.SetGlowColor(Singleton<cGameplay>.Instance.GetManagerBoostGlowColor(playerManager.Rank));
     }
     #endregion
 

@@ -361,10 +361,7 @@ public class vGameplay
         }
         BoostAnimation boostAnimation = Object.Instantiate(Singleton<cGameplay>.Instance.GetBoostAnimationEffectObject());
         boostAnimation.transform.SetParent(parent, false);
-        if (playerManager != null)
-        {
-            boostAnimation.SetGlowColor(Singleton<cGameplay>.Instance.GetManagerBoostGlowColor(playerManager.Rank));
-        }
+        boostAnimation.SetGlowColor(Singleton<cGameplay>.Instance.GetManagerBoostGlowColor(playerManager.Rank));
     }
     #endregion
 
@@ -417,6 +414,7 @@ public class vGameplay
         birdObject.name = "Bird";
         birdObject.transform.SetParent(gameplayReferences.world, false);
         birdObject.transform.localPosition = new Vector3(400, Random.Range(-200f, 200f), 0);
+        // The prefab's rBird flies the bird from its Start (a placeholder prefab gets it here).
         birdObject.GetComponent<rBird>();
     }
     #endregion
@@ -525,10 +523,6 @@ public class rGameplay : MonoBehaviour
         Nest(tree.transform, world);
 
         tractor.name = "Tractor";
-        if (tractor.GetComponent<Button>() == null)
-        {
-            tractor.gameObject.AddComponent<Button>();
-        }
         Nest(tractor, world);
         Nest(tractorClickArea, tractor);
         Nest(tractorAnimator.transform, tractor);

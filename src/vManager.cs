@@ -64,9 +64,6 @@ public class vManager
 	/// </summary>
 	public void SetBoostState (mPlayerManager playerManager)
 	{
-		if (viewRefs == null)
-			return;
-
 		viewRefs.boostButton.interactable = playerManager != null && playerManager.RemainingReadyTime <= 0;
 
 		if (playerManager == null)

@@ -16,21 +16,17 @@ public class vUnlockBarrierPatch
     /// </summary>
     public void Open(UnlockBarrierState state, mBarrierUnlock barrierUnlock, double cost, int time)
     {
-        if (patchRefs == null)
-        {
-            GameObject patchObject = Object.Instantiate(Resources.Load<GameObject>("UnlockBarrierPatch"));
-            patchObject.name = "UnlockBarrierPatch";
-            patchObject.transform.SetParent(Singleton<cGameplay>.Instance.GetFarmPatchParent(), false);
-            patchRefs = patchObject.GetComponent<rUnlockBarrierPatch>();
-            // The prefab's layout: each button and the timer box hold their texts.
-            Nest(patchRefs.unlockCostText.transform, patchRefs.unlockBarrierButton.transform);
-            Nest(patchRefs.unlockBtnCoinImg.transform, patchRefs.unlockBarrierButton.transform);
-            Nest(patchRefs.timerText.transform, patchRefs.timerContainerGO.transform);
-            Nest(patchRefs.activeTimerText.transform, patchRefs.instantUnlockButton.transform);
-            Nest(patchRefs.instantUnlockCostText.transform, patchRefs.instantUnlockButton.transform);
-            Nest(patchRefs.reduceTimerText.transform, patchRefs.reduceTimerButton.transform);
-        }
-        patchRefs.transform.SetAsLastSibling();
+        GameObject patchObject = Object.Instantiate(Resources.Load<GameObject>("UnlockBarrierPatch"));
+        patchObject.name = "UnlockBarrierPatch";
+        patchObject.transform.SetParent(Singleton<cGameplay>.Instance.GetFarmPatchParent(), false);
+        patchRefs = patchObject.GetComponent<rUnlockBarrierPatch>();
+        // The prefab's layout: each button and the timer box hold their texts.
+        Nest(patchRefs.unlockCostText.transform, patchRefs.unlockBarrierButton.transform);
+        Nest(patchRefs.unlockBtnCoinImg.transform, patchRefs.unlockBarrierButton.transform);
+        Nest(patchRefs.timerText.transform, patchRefs.timerContainerGO.transform);
+        Nest(patchRefs.activeTimerText.transform, patchRefs.instantUnlockButton.transform);
+        Nest(patchRefs.instantUnlockCostText.transform, patchRefs.instantUnlockButton.transform);
+        Nest(patchRefs.reduceTimerText.transform, patchRefs.reduceTimerButton.transform);
 
         GameObject unlockFarmPatch = GameObject.Find("UnlockFarmPatch");
         if (unlockFarmPatch != null)

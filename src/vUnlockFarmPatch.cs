@@ -23,12 +23,8 @@ public class vUnlockFarmPatch
 
     public void Close()
     {
-        if (patchRefs != null)
-        {
-            patchRefs.RemoveTutorialArrow();
-            Object.Destroy(patchRefs.gameObject);
-            patchRefs = null;
-        }
+        patchRefs.RemoveTutorialArrow();
+        Object.Destroy(patchRefs.gameObject);
     }
 
     /// <summary>

@@ -1,5 +1,5 @@
 // Stand-in for DOTween (DG.Tweening): tweens and sequences that really run over game time, driven by
-// Standin.Hooks.TweenUpdate. Every ease is linear; a sequence's Yoyo loops restart.
+// Standin.Hooks.TweenUpdate. Every ease is linear.
 using System;
 using System.Collections.Generic;
 
@@ -9,12 +9,8 @@ namespace DG.Tweening
 
     public enum Ease
     {
-        Unset, Linear, InSine, OutSine, InOutSine, InQuad, OutQuad, InOutQuad, InCubic, OutCubic, InOutCubic,
-        InQuart, OutQuart, InOutQuart, InQuint, OutQuint, InOutQuint, InExpo, OutExpo, InOutExpo, InCirc, OutCirc,
-        InOutCirc, InElastic, OutElastic, InOutElastic, InBack, OutBack, InOutBack, InBounce, OutBounce, InOutBounce
+        Linear
     }
-
-    public enum LoopType { Restart, Yoyo, Incremental }
 
     public static class DOTween
     {
@@ -58,7 +54,7 @@ namespace DG.Tweening
             running.Remove(tween);
         }
 
-        /// <summary>A tweener from the value at its start (read after any delay) by value(start, progress).</summary>
+        /// <summary>A tweener from the value at its start (in a sequence, when the sequence reaches it) by value(start, progress).</summary>
         internal static Tweener Make<T>(object target, float duration, Func<T> getter, Action<T> setter, Func<T, float, T> value)
         {
             T start = default(T);
@@ -84,7 +80,7 @@ namespace DG.Tweening
         {
             foreach (Tween tween in running.ToArray())
             {
-                if (!tween.active || !tween.playing)
+                if (!tween.active)
                 {
                     continue;
                 }
@@ -104,26 +100,13 @@ namespace DG.Tweening
         public float timeScale = 1f;
 
         internal object target;
-        internal float delay;
-        internal int loops = 1;
-        internal LoopType loopType;
-        internal Ease ease = Ease.Linear;
-        internal TweenCallback onComplete;
-        internal TweenCallback onUpdate;
-        internal TweenCallback onKill;
         internal bool active = true;
-        internal bool playing = true;
-        internal bool started;
-        internal bool isSequenced;
         private float elapsed;
 
-        /// <summary>One loop, without the delay.</summary>
         internal abstract float Duration { get; }
 
-        internal float FullDuration { get { return loops < 0 ? float.PositiveInfinity : delay + Duration * loops; } }
-
-        /// <summary>Brings the tween to this time since its start (delay included).</summary>
-        internal abstract void Render(float time, bool callbacks);
+        /// <summary>Brings the tween to this time since its start.</summary>
+        internal abstract void Render(float time);
 
         internal virtual bool TargetDestroyed()
         {
@@ -134,16 +117,14 @@ namespace DG.Tweening
         internal void Advance(float deltaTime)
         {
             elapsed += deltaTime;
-            float full = FullDuration;
-            bool end = elapsed >= full;
+            bool end = elapsed >= Duration;
             if (end)
             {
-                elapsed = full;
+                elapsed = Duration;
             }
-            Render(elapsed, true);
+            Render(elapsed);
             if (end && active)
             {
-                Call(onComplete);
                 DoKill(false);
             }
         }
@@ -154,15 +135,12 @@ namespace DG.Tweening
             {
                 return;
             }
-            if (complete && loops >= 0)
+            if (complete)
             {
-                Render(FullDuration, false);
-                Call(onComplete);
+                Render(Duration);
             }
             active = false;
-            playing = false;
             DOTween.Remove(this);
-            Call(onKill);
         }
 
         /// <summary>DOTween's safe mode: an error in a callback is logged, not thrown.</summary>
@@ -188,41 +166,18 @@ namespace DG.Tweening
         internal float duration;
         internal Action startup;
         internal Action<float> apply;
+        private bool started;
 
         internal override float Duration { get { return duration; } }
 
-        internal override void Render(float time, bool callbacks)
+        internal override void Render(float time)
         {
-            if (time < delay)
-            {
-                return;
-            }
             if (!started)
             {
                 started = true;
                 startup();
             }
-            float t = time - delay;
-            float progress = 1f;
-            int loop = 0;
-            if (duration > 0f)
-            {
-                loop = (int)(t / duration);
-                if (loops >= 0 && loop >= loops)
-                {
-                    loop = loops - 1;
-                }
-                else
-                {
-                    progress = (t - loop * duration) / duration;
-                }
-            }
-            if (loopType == LoopType.Yoyo && loop % 2 == 1)
-            {
-                progress = 1f - progress;
-            }
-            apply(progress);
-            Call(onUpdate);
+            apply(duration > 0f ? Math.Min(time / duration, 1f) : 1f);
         }
     }
 
@@ -241,7 +196,6 @@ namespace DG.Tweening
         private readonly List<Item> items = new List<Item>();
         private float duration;
         private float lastInsert;
-        private int loop;
 
         internal override float Duration { get { return duration; } }
 
@@ -250,8 +204,7 @@ namespace DG.Tweening
             if (tween != null)
             {
                 DOTween.Remove(tween);
-                tween.isSequenced = true;
-                duration = Math.Max(duration, at + tween.FullDuration);
+                duration = Math.Max(duration, at + tween.Duration);
                 lastInsert = at;
             }
             else
@@ -285,42 +238,7 @@ namespace DG.Tweening
             return false;
         }
 
-        internal override void Render(float time, bool callbacks)
-        {
-            if (time < delay)
-            {
-                return;
-            }
-            started = true;
-            float t = time - delay;
-            if (duration > 0f && loops != 1)
-            {
-                int current = (int)(t / duration);
-                if (loops >= 0 && current >= loops)
-                {
-                    current = loops - 1;
-                    t = duration;
-                }
-                else
-                {
-                    t -= current * duration;
-                }
-                if (current != loop)
-                {
-                    // Finish the loop that ended, then start the next from its beginning.
-                    RenderItems(duration, callbacks);
-                    foreach (Item item in items)
-                    {
-                        item.done = false;
-                    }
-                    loop = current;
-                }
-            }
-            RenderItems(t, callbacks);
-            Call(onUpdate);
-        }
-
-        private void RenderItems(float t, bool callbacks)
+        internal override void Render(float t)
         {
             for (int i = 0; i < items.Count && active; i++)
             {
@@ -336,10 +254,7 @@ namespace DG.Tweening
                 if (item.callback != null)
                 {
                     item.done = true;
-                    if (callbacks)
-                    {
-                        Call(item.callback);
-                    }
+                    Call(item.callback);
                     continue;
                 }
                 if (!item.tween.active)
@@ -348,16 +263,12 @@ namespace DG.Tweening
                     continue;
                 }
                 float local = t - item.at;
-                float full = item.tween.FullDuration;
+                float full = item.tween.Duration;
                 bool end = local >= full;
-                item.tween.Render(end ? full : local, callbacks);
+                item.tween.Render(end ? full : local);
                 if (end)
                 {
                     item.done = true;
-                    if (callbacks)
-                    {
-                        Call(item.tween.onComplete);
-                    }
                 }
             }
         }

@@ -1,6 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing): no store, no network.
 // UnityPurchasing.Initialize answers OnInitialized at once with a controller holding the products
-// given (each priced "$0.99", USD). InitiatePurchase ANSWERS UNPAID: it calls
+// given (each priced 0.99 USD). InitiatePurchase ANSWERS UNPAID: it calls
 // listener.OnPurchaseFailed(product, PurchaseFailureReason.UserCancelled).
 // Test seam: StandinStore.ApproveNextPurchase() makes the next InitiatePurchase (only that one)
 // approve instead: it calls listener.ProcessPurchase(new PurchaseEventArgs(product)) with
@@ -18,28 +18,22 @@ namespace UnityEngine.Purchasing
 {
     public enum ProductType
     {
-        Consumable,
-        NonConsumable,
-        Subscription
+        Consumable
     }
 
     public enum PurchaseProcessingResult
     {
-        Complete,
-        Pending
+        Complete
     }
 
     public enum PurchaseFailureReason
     {
-        UserCancelled,
-        ProductUnavailable
+        UserCancelled
     }
 
+    /// <summary>The stand-in store never fails to initialise.</summary>
     public enum InitializationFailureReason
     {
-        PurchasingUnavailable,
-        NoProductsAvailable,
-        AppNotKnown
     }
 
     public class ProductDefinition
@@ -47,16 +41,13 @@ namespace UnityEngine.Purchasing
         public ProductDefinition(string id, ProductType type)
         {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; private set; }
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata
     {
-        public string localizedPriceString = "$0.99";
         public string isoCurrencyCode = "USD";
         public decimal localizedPrice = 0.99m;
     }
@@ -73,7 +64,6 @@ namespace UnityEngine.Purchasing
         public ProductMetadata metadata { get; private set; }
         public bool availableToPurchase { get { return true; } }
         public string receipt { get; internal set; }
-        public string transactionID { get; internal set; }
     }
 
     public class ProductCollection
@@ -113,7 +103,6 @@ namespace UnityEngine.Purchasing
     {
         ProductCollection products { get; }
         void InitiatePurchase(Product product);
-        void InitiatePurchase(string productId);
     }
 
     public interface IStoreExtension
@@ -202,18 +191,8 @@ namespace UnityEngine.Purchasing
             return this is T extension ? extension : default(T);
         }
 
-        public void InitiatePurchase(string productId)
-        {
-            InitiatePurchase(products.WithID(productId));
-        }
-
         public void InitiatePurchase(Product product)
         {
-            if (product == null)
-            {
-                Debug.Log("IAP purchase failed: unknown product");
-                return;
-            }
             if (!_approveNext)
             {
                 Debug.Log("IAP purchase cancelled: " + product.definition.id);
@@ -222,11 +201,10 @@ namespace UnityEngine.Purchasing
             }
             _approveNext = false;
             _orderCount++;
-            product.transactionID = Guid.NewGuid().ToString();
             string json = "{\"orderId\":\"GPA.standin-" + _orderCount + "\",\"productId\":\"" + Escape(product.definition.id)
                 + "\",\"purchaseToken\":\"" + Guid.NewGuid().ToString("N") + "\"}";
             string payload = "{\"json\":\"" + Escape(json) + "\",\"signature\":\"standin\"}";
-            product.receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + product.transactionID + "\",\"Payload\":\"" + Escape(payload) + "\"}";
+            product.receipt = "{\"Store\":\"GooglePlay\",\"TransactionID\":\"" + Guid.NewGuid() + "\",\"Payload\":\"" + Escape(payload) + "\"}";
             Debug.Log("IAP purchase approved: " + product.definition.id);
             _listener.ProcessPurchase(new PurchaseEventArgs(product));
         }

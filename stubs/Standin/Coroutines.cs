@@ -24,18 +24,17 @@ namespace Standin
             }
             Coroutine coroutine = new Coroutine();
             coroutine.m_owner = owner;
-            coroutine.m_routine = routine;
             coroutine.m_stack.Push(routine);
             s_coroutines.Add(coroutine);
             Advance(coroutine);
             return coroutine;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine coroutine in s_coroutines)
             {
-                if ((object)coroutine.m_owner == owner && (routine == null || coroutine.m_routine == routine))
+                if ((object)coroutine.m_owner == owner)
                 {
                     coroutine.m_done = true;
                 }

@@ -86,11 +86,10 @@ namespace Standin
             {
                 return Refuse("tap: '" + nameOrPath + "' has nothing to tap");
             }
-            Behaviour behaviour = tappable as Behaviour;
             bool tapped = false;
             try
             {
-                tapped = ((object)behaviour == null || behaviour.enabled) && tappable.Tap();
+                tapped = tappable.Tap();
             }
             catch (Exception e)
             {

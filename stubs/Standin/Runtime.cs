@@ -67,9 +67,6 @@ namespace Standin
             PlayerPrefs.s_store = null;
             UnityEngine.Random.s_random = new System.Random(UnityEngine.Random.Seed);
             Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            Application.targetFrameRate = -1;
-            Screen.sleepTimeout = SleepTimeout.SystemSetting;
-            Input.multiTouchEnabled = false;
         }
 
         internal static void Frame()
@@ -228,7 +225,7 @@ namespace Standin
                     MonoBehaviour behaviour = component as MonoBehaviour;
                     if ((object)behaviour != null && behaviour.IsAlive)
                     {
-                        StopCoroutines(behaviour, null);
+                        StopCoroutines(behaviour);
                         if (behaviour.m_awoken && behaviour.m_enabled)
                         {
                             Send(behaviour, Message.OnDisable);
@@ -402,7 +399,7 @@ namespace Standin
                         MonoBehaviour behaviour = component as MonoBehaviour;
                         if ((object)behaviour != null && behaviour.IsAlive)
                         {
-                            StopCoroutines(behaviour, null);
+                            StopCoroutines(behaviour);
                             if (behaviour.m_awoken && behaviour.m_enabled && active.Contains(each))
                             {
                                 Send(behaviour, Message.OnDisable);
@@ -438,7 +435,7 @@ namespace Standin
                 MonoBehaviour behaviour = single as MonoBehaviour;
                 if ((object)behaviour != null)
                 {
-                    StopCoroutines(behaviour, null);
+                    StopCoroutines(behaviour);
                     if (behaviour.m_awoken && behaviour.m_enabled && single.m_gameObject.activeInHierarchy)
                     {
                         Send(behaviour, Message.OnDisable);

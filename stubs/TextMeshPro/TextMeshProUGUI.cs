@@ -3,13 +3,10 @@ using UnityEngine.UI;
 
 namespace TMPro
 {
-    public abstract class TMP_Text : MaskableGraphic
+    public class TextMeshProUGUI : MaskableGraphic, Standin.IDumpable
     {
-        public virtual string text { get; set; } = string.Empty;
-    }
+        public string text { get; set; } = string.Empty;
 
-    public class TextMeshProUGUI : TMP_Text, Standin.IDumpable
-    {
         public string DumpInfo { get { return "\"" + (text ?? string.Empty).Replace("\n", "\\n") + "\""; } }
     }
 }

@@ -18,8 +18,7 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
-        ReachableViaLocalAreaNetwork
+        ReachableViaLocalAreaNetwork = 2
     }
 
     public static class Application

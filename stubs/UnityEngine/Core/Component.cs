@@ -23,11 +23,6 @@ namespace UnityEngine
         {
             return m_gameObject.GetComponent<T>();
         }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
     }
 
     public class Behaviour : Component
@@ -71,16 +66,6 @@ namespace UnityEngine
             {
                 routine.m_done = true;
             }
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Runtime.StopCoroutines(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Runtime.StopCoroutines(this, null);
         }
     }
 

@@ -12,11 +12,6 @@ namespace UnityEngine
             Engine.Record(Convert.ToString(message));
         }
 
-        public static void LogWarning(object message)
-        {
-            Engine.Record("Warning: " + message);
-        }
-
         public static void LogError(object message)
         {
             Engine.Record("Error: " + message);

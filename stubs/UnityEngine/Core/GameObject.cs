@@ -110,11 +110,6 @@ namespace UnityEngine
             return (T)Runtime.AddComponent(this, typeof(T));
         }
 
-        public Component AddComponent(Type componentType)
-        {
-            return Runtime.AddComponent(this, componentType);
-        }
-
         /// <summary>The first component of the type; on a placeholder a missing one is added.</summary>
         public T GetComponent<T>()
         {

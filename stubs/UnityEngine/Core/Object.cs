@@ -56,11 +56,6 @@ namespace UnityEngine
             return !(x == y);
         }
 
-        public static implicit operator bool(Object exists)
-        {
-            return !ReferenceEquals(exists, null) && exists.IsAlive;
-        }
-
         public override bool Equals(object other)
         {
             Object otherObject = other as Object;
@@ -105,16 +100,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             return Runtime.Instantiate(original, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Runtime.Instantiate(original, parent, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return Runtime.Instantiate(original, parent, position);
         }
 
         public static T Instantiate<T>(T original) where T : Object

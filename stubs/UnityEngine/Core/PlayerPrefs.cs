@@ -48,27 +48,9 @@ namespace UnityEngine
             Set(key, 's', value ?? string.Empty);
         }
 
-        public static bool HasKey(string key)
-        {
-            return Store.ContainsKey(key);
-        }
-
-        public static void DeleteKey(string key)
-        {
-            if (Store.Remove(key))
-            {
-                Write();
-            }
-        }
-
         public static void DeleteAll()
         {
             Store.Clear();
-            Write();
-        }
-
-        public static void Save()
-        {
             Write();
         }
 

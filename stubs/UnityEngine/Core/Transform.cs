@@ -22,11 +22,6 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
-        }
-
         /// <summary>Moves the object under parent (last sibling); activation follows the new parent.</summary>
         public void SetParent(Transform parent, bool worldPositionStays)
         {
@@ -66,11 +61,6 @@ namespace UnityEngine
         public int childCount
         {
             get { return m_children.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return m_children[index];
         }
 
         /// <summary>A child by name, or a descendant by path "a/b"; inactive ones too.</summary>
@@ -147,8 +137,6 @@ namespace UnityEngine
     {
         internal Vector2 m_sizeDelta = new Vector2(100f, 100f);
         internal Vector2 m_pivot = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_anchorMin = new Vector2(0.5f, 0.5f);
-        internal Vector2 m_anchorMax = new Vector2(0.5f, 0.5f);
 
         internal RectTransform()
         {
@@ -176,18 +164,6 @@ namespace UnityEngine
         {
             get { return m_pivot; }
             set { m_pivot = value; }
-        }
-
-        public Vector2 anchorMin
-        {
-            get { return m_anchorMin; }
-            set { m_anchorMin = value; }
-        }
-
-        public Vector2 anchorMax
-        {
-            get { return m_anchorMax; }
-            set { m_anchorMax = value; }
         }
 
         /// <summary>The rect in local space around the pivot, sized by sizeDelta.</summary>
@@ -224,8 +200,6 @@ namespace UnityEngine
             m_localScale = other.m_localScale;
             m_sizeDelta = other.m_sizeDelta;
             m_pivot = other.m_pivot;
-            m_anchorMin = other.m_anchorMin;
-            m_anchorMax = other.m_anchorMax;
         }
     }
 

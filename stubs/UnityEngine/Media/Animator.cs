@@ -28,7 +28,7 @@ namespace UnityEngine
                 AnimationState state;
                 if (!states.TryGetValue(name, out state))
                 {
-                    state = new AnimationState(name);
+                    state = new AnimationState();
                     states[name] = state;
                 }
                 return state;
@@ -38,9 +38,6 @@ namespace UnityEngine
 
     public class AnimationState
     {
-        public AnimationState(string name) { this.name = name; }
-
-        public string name { get; set; }
         public float speed { get; set; } = 1f;
     }
 }

@@ -8,7 +8,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData
     {
-        public Vector2 position { get; set; }
         public Vector2 scrollDelta { get; set; }
     }
 }

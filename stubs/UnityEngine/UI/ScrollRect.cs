@@ -16,7 +16,6 @@ namespace UnityEngine.UI.Custom
         public float scrollSensitivity = 1f;
 
         private ScrollRectEvent m_OnValueChanged = new ScrollRectEvent();
-        private Vector2 m_Velocity;
 
         // Bounds in the viewport's space: the content's anchor point is the viewport's pivot.
         private Vector2 m_ViewMin;
@@ -25,8 +24,6 @@ namespace UnityEngine.UI.Custom
         private Vector2 m_ContentSize;
 
         public ScrollRectEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-
-        public Vector2 velocity { get { return m_Velocity; } set { m_Velocity = value; } }
 
         protected RectTransform viewRect { get { return viewport != null ? viewport : transform as RectTransform; } }
 
@@ -86,7 +83,6 @@ namespace UnityEngine.UI.Custom
                 return;
             }
             content.anchoredPosition = content.anchoredPosition + delta;
-            m_Velocity = Vector2.zero;
             UpdateBounds();
             onValueChanged.Invoke(normalizedPosition);
         }
@@ -136,10 +132,9 @@ namespace UnityEngine.UI.Custom
             }
         }
 
-        /// <summary>Ends a drag in progress; there are no drags here, so it only stops the motion.</summary>
+        /// <summary>Ends a drag in progress; there are no drags here, so there is nothing to end.</summary>
         protected void ResetDrag()
         {
-            m_Velocity = Vector2.zero;
         }
 
         /// <summary>Content smaller than the view counts as filling it, placed by its pivot (as Unity's).</summary>
