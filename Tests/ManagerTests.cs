@@ -126,6 +126,30 @@ namespace Tests
         }
 
         [Fact]
+        public void BoostedTractorAndVanManagersStayAssignedUnsellableAndLoadOnTheNextStart()
+        {
+            GameHarness.StartAfterTutorial();
+            LevelFarm1To(5);
+            foreach (string openButton in new[] { "tractorManagerButton", "miniVanManagerButton" })
+            {
+                HireAndAssign(openButton);
+                GameHarness.Tap(openButton);
+                GameHarness.Tap("Managers/boostButton");
+                GameHarness.Tap("Managers/closeButton");
+                GameHarness.Tap(openButton);
+                AssertShows("stateText \"Assigned\"", "Managers/manager0");
+                AssertShows("sellButton [button off]", "Managers/manager0");
+                GameHarness.Tap("Managers/closeButton");
+            }
+
+            GameHarness.Restart();
+            Assert.NotNull(Gameplay.PlayerTractorManager);
+            Assert.NotNull(Gameplay.PlayerMiniVanManager);
+            AssertShows("tractorManagerText \"" + Gameplay.PlayerTractorManager.Rank + " Manager\"");
+            AssertShows("miniVanManagerText \"" + Gameplay.PlayerMiniVanManager.Rank + " Manager\"");
+        }
+
+        [Fact]
         public void SellingAManagerRefundsHalfItsPriceAndRemovesIt()
         {
             GameHarness.StartAfterTutorial();

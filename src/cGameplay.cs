@@ -857,9 +857,9 @@ public class cGameplay : Singleton<cGameplay> {
     /// and a boost that is still running is applied again.
     /// </summary>
     public void AssignTractorManager(mPlayerManager tractorManager) {
+        Singleton<cManager>.Instance.AssignManager(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, tractorManager.ID);
         _playerTractorManager = Singleton<cManager>.Instance.GetManager(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, tractorManager.ID);
         _playerTractor.ManagerID = _playerTractorManager.ID;
-        Singleton<cManager>.Instance.AssignManager(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID, _playerTractor.ManagerID);
         Singleton<cPlayer>.Instance.AssignTractorManager(CurrentContinentID, CurrentRegionID, _playerTractor.ManagerID);
         gameplayView.gameplayReferences.SetTractorManagerImage(_playerTractorManager.Rank, false);
         gameplayView.gameplayReferences.tractorManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.Tractor, _playerTractorManager.BoostType);
@@ -1053,9 +1053,9 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public void AssignMiniVanManager(mPlayerManager miniVanManager) {
+        Singleton<cManager>.Instance.AssignManager(CurrentContinentID, CurrentRegionID, miniVanManager.ID);
         _playerMiniVanManager = Singleton<cManager>.Instance.GetManager(CurrentContinentID, CurrentRegionID, miniVanManager.ID);
         _playerMiniVan.ManagerID = _playerMiniVanManager.ID;
-        Singleton<cManager>.Instance.AssignManager(CurrentContinentID, CurrentRegionID, _playerMiniVan.ManagerID);
         Singleton<cPlayer>.Instance.AssignMiniVanManager(CurrentContinentID, CurrentRegionID, _playerMiniVan.ManagerID);
         gameplayView.gameplayReferences.SetMiniVanManagerImage(_playerMiniVanManager.Rank, false);
         gameplayView.gameplayReferences.minivanManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.MiniVan, _playerMiniVanManager.BoostType);
