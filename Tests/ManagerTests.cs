@@ -150,6 +150,19 @@ namespace Tests
         }
 
         [Fact]
+        public void BuyPatchGemPriceFollowsIdleCashWithoutARestart()
+        {
+            GameHarness.StartAfterTutorial();
+            LevelFarm1To(5);
+            Assert.Null(GameObject.Find("UnlockFarmPatch/unlockFarmPatchSuperCashButton"));
+            double unlockCost = Singleton<cFarm>.Instance.GetFarmUnlockCost(ContinentID.Crops, RegionID.Corn, 2);
+            HireAndAssign("FarmPatch1/managerButton");
+            HireAndAssign("tractorManagerButton");
+            HireAndAssign("miniVanManagerButton");
+            AssertShows("superCashCostText \"" + Gameplay.GetSuperCashToUnlockFarm(unlockCost) + "\"", "UnlockFarmPatch/unlockFarmPatchSuperCashButton");
+        }
+
+        [Fact]
         public void SellingAManagerRefundsHalfItsPriceAndRemovesIt()
         {
             GameHarness.StartAfterTutorial();

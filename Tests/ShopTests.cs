@@ -106,17 +106,20 @@ namespace Tests
         }
 
         [Fact]
-        public void FreeBoostAppliesItsMultiplierWithoutCharging()
+        public void DailyBonusFreeBoostDayAppliesItsMultiplierWithoutCharging()
         {
             GameHarness.StartAfterTutorial();
+            Singleton<cMasterPrefs>.Instance.DailyBonusClaimDay = 4;
+            GameHarness.Restart();
+            ManagerTests.AssertShows("rewardText \"x2 Boost\"", "DailyBonus");
             double gems = Player.SuperCash;
-            Singleton<cPremiumBoosts>.Instance.RewardFreeBoost(3);
+            GameHarness.Tap("DailyBonus/claimButton");
             Standin.Engine.Frame();
             Assert.Equal(gems, Player.SuperCash);
-            Assert.Equal(3, Player.PremiumBoostMultiplier);
-            Assert.InRange(Player.FindInPremiumBoostInventory(3).BoostRemainingTime, 14400 - 5, 14400);
-            ManagerTests.AssertShows("boostFactorText \"x3\"", "HUD");
-            ManagerTests.AssertShows("multiplierText \"x3\"", "PremiumBoostItem");
+            Assert.Equal(2, Player.PremiumBoostMultiplier);
+            Assert.InRange(Player.FindInPremiumBoostInventory(2).BoostRemainingTime, 3600 - 5, 3600);
+            ManagerTests.AssertShows("boostFactorText \"x2\"", "HUD");
+            ManagerTests.AssertShows("multiplierText \"x2\"", "PremiumBoostItem");
         }
 
         [Fact]

@@ -1,7 +1,4 @@
 public enum AnimationType
 {
-    TopToBottom,
-    BottomToTop,
-    LeftToRight,
-    RightToLeft
+    TopToBottom
 }

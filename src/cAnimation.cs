@@ -28,24 +28,14 @@ public class cAnimation : Singleton<cAnimation>
 
     #region Public Methods
     /// <summary>
-    /// Slides the target from startPosition to endPosition over time: TopToBottom and BottomToTop
-    /// on local y, LeftToRight and RightToLeft on local x.
+    /// Slides the target on local y from startPosition to endPosition over time.
     /// </summary>
     public void PlayAnimation(AnimationType type, Transform target, float time, float startPosition, float endPosition)
     {
         Vector3 position = target.localPosition;
-        if (type == AnimationType.TopToBottom || type == AnimationType.BottomToTop)
-        {
-            position.y = startPosition;
-            target.localPosition = position;
-            target.DOLocalMoveY(endPosition, time).SetEase(Ease.Linear);
-        }
-        else
-        {
-            position.x = startPosition;
-            target.localPosition = position;
-            target.DOLocalMoveX(endPosition, time).SetEase(Ease.Linear);
-        }
+        position.y = startPosition;
+        target.localPosition = position;
+        target.DOLocalMoveY(endPosition, time).SetEase(Ease.Linear);
     }
 
     /// <summary>

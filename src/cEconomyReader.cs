@@ -302,7 +302,7 @@ public class cEconomyReader : Singleton<cEconomyReader>
         _gemPacksList = new List<mGemPack>();
         foreach (string[] row in ReadTable("GemPacks"))
         {
-            _gemPacksList.Add(new mGemPack { ProductID = row[0], Gems = ToInt(row[1]), Price = row[2] });
+            _gemPacksList.Add(new mGemPack { ProductID = row[0], Gems = ToInt(row[1]) });
         }
 
         _dailyBonusRewardsList = new List<mDailyBonusReward>();
@@ -391,14 +391,12 @@ public class cEconomyReader : Singleton<cEconomyReader>
 }
 
 /// <summary>
-/// A gem pack of the shop: its store product ID, the gems it gives and the price shown until the
-/// store reports its own.
+/// A gem pack of the shop: its store product ID and the gems it gives.
 /// </summary>
 public class mGemPack
 {
     public string ProductID { get; set; }
     public int Gems { get; set; }
-    public string Price { get; set; }
 }
 
 /// <summary>

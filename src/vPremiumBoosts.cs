@@ -92,8 +92,7 @@ public class vPremiumBoosts
 			rGemPackCell cell = rowObject.GetComponent<rGemPackCell> ();
 			cell.gemsText.text = gemPack.Gems + " Gems";
 
-			string price = Singleton<cInapp>.Instance.GetLocalizePriceByProductID (gemPack.ProductID);
-			cell.priceText.text = string.IsNullOrEmpty (price) ? gemPack.Price : price;
+			cell.priceText.text = Singleton<cInapp>.Instance.GetLocalizePriceByProductID (gemPack.ProductID);
 			cell.buyButton.onClick.AddListener (() => Singleton<cPremiumBoosts>.Instance.BuyGemPack (gemPack));
 		}
 	}

@@ -2,11 +2,12 @@ using UnityEngine;
 
 /// <summary>
 /// The buy-farm patch at the end of the farm column, showing the next farm's coin price (and the
-/// gem price when it is below the gem cutoff).
+/// gem price when it is below the gem cutoff). The gem price follows idle cash while the patch is open.
 /// </summary>
 public class vUnlockFarmPatch
 {
     private rUnlockFarmPatch patchRefs;
+    private double _unlockCost;
 
     public void Open(double unlockCost)
     {
@@ -19,10 +20,12 @@ public class vUnlockFarmPatch
         patchRefs.coinImg.transform.SetParent(patchRefs.unlockFarmPatchButton.transform, false);
         patchRefs.superCashCostText.transform.SetParent(patchRefs.unlockFarmPatchSuperCashButton.transform, false);
         ResetForNextPatch(unlockCost);
+        cPlayer.OnPlayerIdleCoinsChange += SetSuperCashCost;
     }
 
     public void Close()
     {
+        cPlayer.OnPlayerIdleCoinsChange -= SetSuperCashCost;
         patchRefs.RemoveTutorialArrow();
         Object.Destroy(patchRefs.gameObject);
     }
@@ -33,10 +36,16 @@ public class vUnlockFarmPatch
     /// </summary>
     public void ResetForNextPatch(double unlockCost)
     {
+        _unlockCost = unlockCost;
         patchRefs.transform.SetAsLastSibling();
         patchRefs.gameObject.SetActive(unlockCost >= 0);
         patchRefs.SetUnlockCoinsCost(unlockCost);
-        double superCashCost = Singleton<cGameplay>.Instance.GetSuperCashToUnlockFarm(unlockCost);
+        SetSuperCashCost();
+    }
+
+    private void SetSuperCashCost()
+    {
+        double superCashCost = Singleton<cGameplay>.Instance.GetSuperCashToUnlockFarm(_unlockCost);
         patchRefs.SetUnlockSuperCashCost(superCashCost, !Singleton<cGameplay>.Instance.ExceedsLimitsToUnlockFarm(superCashCost));
     }
 

@@ -195,7 +195,6 @@ namespace DG.Tweening
         // Sorted by start time, then by insertion.
         private readonly List<Item> items = new List<Item>();
         private float duration;
-        private float lastInsert;
 
         internal override float Duration { get { return duration; } }
 
@@ -205,7 +204,6 @@ namespace DG.Tweening
             {
                 DOTween.Remove(tween);
                 duration = Math.Max(duration, at + tween.Duration);
-                lastInsert = at;
             }
             else
             {
@@ -223,8 +221,6 @@ namespace DG.Tweening
         {
             duration += interval;
         }
-
-        internal float LastInsert { get { return lastInsert; } }
 
         internal override bool TargetDestroyed()
         {

@@ -11,7 +11,6 @@ namespace DG.Tweening
         public static T SetEase<T>(this T t, Ease ease) where T : Tween { return t; }
 
         public static Sequence Append(this Sequence s, Tween t) { s.AddItem(s.Duration, t, null); return s; }
-        public static Sequence Join(this Sequence s, Tween t) { s.AddItem(s.LastInsert, t, null); return s; }
         public static Sequence AppendInterval(this Sequence s, float interval) { s.AddInterval(interval); return s; }
         public static Sequence AppendCallback(this Sequence s, TweenCallback callback) { s.AddItem(s.Duration, null, callback); return s; }
     }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Resources. Text assets come from Resources/<path>.<ext> beside
+// Stand-in for the Unity engine: Resources. Text assets come from Resources/<path>.txt beside
 // the assembly; everything else is missing art and gets a blank placeholder.
 using System;
 using System.Collections.Generic;
@@ -9,8 +9,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        private static readonly string[] TextExtensions = { ".txt", ".tsv", ".csv", ".json" };
-
         // Placeholder prefabs by path, until the engine is reset.
         internal static readonly Dictionary<string, GameObject> s_prefabs = new Dictionary<string, GameObject>();
 
@@ -61,15 +59,8 @@ namespace UnityEngine
 
         private static TextAsset LoadText(string path, string name)
         {
-            foreach (string extension in TextExtensions)
-            {
-                string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + extension);
-                if (File.Exists(file))
-                {
-                    return new TextAsset(name, File.ReadAllText(file));
-                }
-            }
-            return null;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+            return File.Exists(file) ? new TextAsset(name, File.ReadAllText(file)) : null;
         }
 
         /// <summary>A blank placeholder prefab: an asset, not in the scene, one per path.</summary>
