@@ -182,6 +182,10 @@ namespace Tests
             Standin.Engine.Run(2f);
 
             GameHarness.Tap("birdBtn");
+            Standin.Engine.Run(0.3f);
+            Standin.Engine.Tap("birdBtn");
+            Standin.Engine.Run(0.3f);
+            Assert.Null(GameObject.Find("birdBtn"));
             Assert.Contains("rewardText \"" + Currency(500000) + " Coins\"", GameHarness.Screen("VideoAd"));
             double coins = GameHarness.Coins;
             GameHarness.Tap("VideoAd/watchButton");
@@ -213,6 +217,7 @@ namespace Tests
                 }
                 Assert.Null(GameObject.Find("VideoAd"));
                 Assert.Contains("\"No more rewards for now!\"", GameHarness.Screen("Floater"));
+                Standin.Engine.Run(1f);
             }
         }
 

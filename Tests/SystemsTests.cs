@@ -101,7 +101,7 @@ namespace Tests
             }
             Standin.Engine.Run(3f);
             Assert.Equal(0.5f, scroll.CurrentZoom);
-            Assert.InRange(scroll.content.localScale.x, 0.5f, 0.51f);
+            Assert.Equal(0.5f, scroll.content.localScale.x);
 
             for (int i = 0; i < 5; i++)
             {

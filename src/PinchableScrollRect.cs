@@ -94,8 +94,8 @@ public class PinchableScrollRect : ScrollRect
             if (Mathf.Abs(currentScale.x - _currentZoom) > Mathf.Epsilon)
             {
                 // Each frame closes about speed*deltaTime of the gap, so at 7 and 60 fps that is
-                // about 11%.
-                content.localScale = Vector3.Lerp(currentScale, Vector3.one * _currentZoom, _zoomLerpSpeed * Time.deltaTime);
+                // about 11%. The last thousandth snaps to the target, where the glide would stall.
+                content.localScale = Mathf.Abs(currentScale.x - _currentZoom) < 0.001f ? Vector3.one * _currentZoom : Vector3.Lerp(currentScale, Vector3.one * _currentZoom, _zoomLerpSpeed * Time.deltaTime);
                 // Runs only while the scale is still gliding.
                 HandleBounds();
             }
@@ -129,6 +129,7 @@ public class PinchableScrollRect : ScrollRect
             {
                 ChangePivotToPos(Input.mousePosition);
                 _currentZoom = _currentZoom < 0.9 ? _maxZoom : _minZoom;
+                FireOnZoomEvent();
             }
 
             _lastClickTime = Time.time;
@@ -153,6 +154,7 @@ public class PinchableScrollRect : ScrollRect
 
                         ChangePivotToPos(currentTouchLocation);
                         _currentZoom = _currentZoom < 0.9 ? _maxZoom : _minZoom;
+                        FireOnZoomEvent();
                     }
                     else
                     {

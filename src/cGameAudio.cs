@@ -268,6 +268,7 @@ public class cGameAudio : Singleton<cGameAudio>
         AudioSource audioSource = audioSourceDict[(int)soundClip];
         audioSource.Stop();
         audioSourceDict.Remove((int)soundClip);
+        Destroy(audioSource);
     }
 
     /// <summary>

@@ -133,6 +133,8 @@ public class cGameplay : Singleton<cGameplay> {
 
         isTractorAdded = false;
         _isMiniVanAdded = false;
+        _playerTractorManager = null;
+        _playerMiniVanManager = null;
 
         _currentContinentID = Singleton<cPlayer>.Instance.CurrentSelectedContinentID;
         _currentRegionID = Singleton<cPlayer>.Instance.CurrentSelectedRegionID;
@@ -158,6 +160,7 @@ public class cGameplay : Singleton<cGameplay> {
 
     public void Close() {
         cUtils.OnEverySecond -= OnTimerTick;
+        cUtils.OnEverySecond -= UpdateRemainingTime;
         gameplayView.Close();
     }
 
@@ -1400,6 +1403,7 @@ public class cGameplay : Singleton<cGameplay> {
         _playerBoost = Singleton<cMasterPrefs>.Instance.LoadBoost(_currentContinentID, _currentRegionID);
         Singleton<cHUD>.Instance.ManageBoostObjects(false);
         if (RemainingBoostTime > 0) {
+            cUtils.OnEverySecond -= UpdateRemainingTime;
             cUtils.OnEverySecond += UpdateRemainingTime;
             Singleton<cHUD>.Instance.UpdateBoostFactor(BoostMultiplier);
             Singleton<cHUD>.Instance.UpdateBoostTime(RemainingBoostTime);

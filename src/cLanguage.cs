@@ -95,6 +95,7 @@ public class cLanguage : Singleton<cLanguage>
             Debug.Log("Loading language file from download");
             streamReader = File.OpenText(pathForDownloadedLanguageFile);
             text = streamReader.ReadToEnd();
+            streamReader.Close();
             text = text.Replace("\\r\\n", "\n");
             text = text.Replace("\\t", "\t");
             text = text.Replace("\"", string.Empty);
@@ -173,7 +174,7 @@ public class cLanguage : Singleton<cLanguage>
                 '\t'
             });
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
-            for (int i = 1; i < array2.Length; i++)
+            for (int i = 1; i < array2.Length && i < array.Length; i++)
             {
                 if (array[i].Equals(this.currentLanguage.ToString()))
                 {

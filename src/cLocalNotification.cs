@@ -131,8 +131,9 @@ public class cLocalNotification : Singleton<cLocalNotification>
         // the cost can be reached within three days of idle income.
         if (idleCash > 0 && maxCoins >= regionUnlockCost)
         {
-            // Seconds until the idle rate alone covers the cost, e.g. 1000 / 5 per second = 200 s.
-            float time = (float)(regionUnlockCost / idleCash);
+            // Seconds until the idle rate covers what the coins held lack, e.g. (1000 - 0) / 5 per
+            // second = 200 s.
+            float time = (float)((regionUnlockCost - Singleton<cPlayer>.Instance.GetTotalCoins(regionUnlockInfo.ContinentID)) / idleCash);
             string title = "New Crop is available!";
             string message = string.Format("We have enough money to Unlock {0}.", regionUnlockInfo.RegionName);
 
@@ -159,10 +160,9 @@ public class cLocalNotification : Singleton<cLocalNotification>
 
         if (idleCash > 0 && maxCoins >= unlockCost)
         {
-            float time = (float)(unlockCost / idleCash);
-            // The label depends only on the barrier cost being positive, not on which cost was
-            // chosen above.
-            string unlockType = barrierCost > 0 ? "Bridge Unlock" : "New Farm";
+            float time = (float)((unlockCost - Singleton<cPlayer>.Instance.GetTotalCoins()) / idleCash);
+            // The label follows the cost chosen above.
+            string unlockType = barrierCost > 0 && !barrierUnlock.IsUnlocked && barrierUnlock.UnlockTime > -1 ? "Bridge Unlock" : "New Farm";
             string title = string.Format("{0} is available!", unlockType);
             string message = string.Format("We have enough money for {0}.", unlockType);
             
@@ -197,8 +197,7 @@ public class cLocalNotification : Singleton<cLocalNotification>
 
         notificationBuilder.
         setTicker(msg).
-        setDefaults(0x2).
-        setDefaults(0x1).
+        setDefaults(0x2 | 0x1).
         setAlertOnlyOnce(true).
         setDelay((long)(seconds * 1000)).
         setRepeating(false).

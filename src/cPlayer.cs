@@ -478,7 +478,7 @@ public class cPlayer : Singleton<cPlayer>
 
         Singleton<cHUD>.Instance.UpdateTotalCash(coinsAnimStartValue);
 
-        SaveCoins(coinsAnimStartValue);
+        SaveCoins(continentsID, coinsAnimStartValue);
         CheckForTomatoCropUnlock();
     }
 
@@ -495,17 +495,17 @@ public class cPlayer : Singleton<cPlayer>
 
         Singleton<cHUD>.Instance.UpdateTotalCash(_player.ContinentsList[continentIndex].Coins);
 
-        SaveCoins(coinsAnimStartValue);
+        SaveCoins(continentsID, coinsAnimStartValue);
     }
 
     /// <summary>
-    /// Stores the given total under the currently selected continent.
+    /// Stores the given total under the given continent.
     /// </summary>
-    public void SaveCoins(double coins)
+    public void SaveCoins(ContinentID continentsID, double coins)
     {
-        int continentIndex = (int)CurrentSelectedContinentID;
+        int continentIndex = (int)continentsID;
         string continentName = Player.ContinentsList[continentIndex].ContinentName;
-        Singleton<cMasterPrefs>.Instance.SaveContinentCoins(CurrentSelectedContinentID, coins);
+        Singleton<cMasterPrefs>.Instance.SaveContinentCoins(continentsID, coins);
     }
     #endregion
     #region FARMS
@@ -635,14 +635,14 @@ public class cPlayer : Singleton<cPlayer>
         int continentIndex = (int)continentsID;
         int regionIndex = (int)regionID;
 
-        Singleton<cTractor>.Instance.UpdateSuperCashOnUpgrade(tractorLevel, GetTractorLevel());
+        Singleton<cTractor>.Instance.UpdateSuperCashOnUpgrade(tractorLevel, GetTractorLevel(continentsID, regionID));
         _player.ContinentsList[continentIndex].RegionList[regionIndex].TractorLevel += tractorLevel;
 
         Singleton<cMasterPrefs>.Instance.SaveRegions(_player.ContinentsList[continentIndex].ContinentName, _player.ContinentsList[continentIndex].RegionList);
 
         UpdateIdleCash();
 
-        eMissionEvents.UpdateCollectionLevelMission(GetTractorLevel());
+        eMissionEvents.UpdateCollectionLevelMission(GetTractorLevel(continentsID, regionID));
     }
 
     public mPlayerTractor GetPlayerTractorObject(ContinentID continentsID, RegionID regionID)
@@ -736,14 +736,14 @@ public class cPlayer : Singleton<cPlayer>
         int continentIndex = (int)continentsID;
         int regionIndex = (int)regionID;
 
-        Singleton<cMiniVan>.Instance.UpdateSuperCashOnUpgrade(miniVanLevel, GetMiniVanLevel());
+        Singleton<cMiniVan>.Instance.UpdateSuperCashOnUpgrade(miniVanLevel, GetMiniVanLevel(continentsID, regionID));
         _player.ContinentsList[continentIndex].RegionList[regionIndex].MiniVanLevel += miniVanLevel;
 
         Singleton<cMasterPrefs>.Instance.SaveRegions(_player.ContinentsList[continentIndex].ContinentName, _player.ContinentsList[continentIndex].RegionList);
 
         UpdateIdleCash();
 
-        eMissionEvents.UpdateShippingLevelMission(GetMiniVanLevel());
+        eMissionEvents.UpdateShippingLevelMission(GetMiniVanLevel(continentsID, regionID));
     }
 
     public mPlayerMiniVan GetPlayerMiniVanObject(ContinentID continentsID, RegionID regionID)

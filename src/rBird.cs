@@ -32,6 +32,8 @@ public class rBird : MonoBehaviour
 
         // Requires a clip named "Fly" on the Animation.
         birdAnimator["Fly"].speed = 2f;
+        // One tap a bird: the escape flight takes no more taps.
+        birdBtn.interactable = false;
 
         // Killing the current flight stops its destroy callback from firing partway. The 0.5 s
         // escape flight destroys the bird instead.

@@ -51,6 +51,9 @@ public class rFarmOverviewCell : MonoBehaviour
 	{
 		this.managerModel = playerManagerModel;
 		managerBoostInfo = Singleton<cManager>.Instance.GetManagerBoostInfo(managerModel.Type, managerModel.Rank);
+		cUtils.OnEverySecond -= UpdateBoostState;
+		if (gameObject.activeInHierarchy)
+			cUtils.OnEverySecond += UpdateBoostState;
 		UpdateBoostState();
 	}
 

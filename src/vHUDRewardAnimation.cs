@@ -23,7 +23,7 @@ public class vHUDRewardAnimation : MonoBehaviour
     public void AnimateReward(double rewardQuantity, RewardType rewardType, Transform target, float maxObjects = 24)
     {
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.CashCollect);
-        float iterations = Mathf.Clamp((float)rewardQuantity, 1f, maxObjects);
+        float iterations = (float)Math.Floor(Mathf.Clamp((float)rewardQuantity, 1f, maxObjects));
 
         Dictionary<Vector3, GameObject> woolObjs = new Dictionary<Vector3, GameObject>();
 
