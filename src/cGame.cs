@@ -129,9 +129,8 @@ public class cGame : Singleton<cGame>
 	public int GetOfflineTime(ContinentID continentID, RegionID regionID)
 	{
 		int lastTime = Singleton<cMasterPrefs>.Instance.GetLastGamePlayTime(continentID, regionID);
-		int currentTime = Singleton<cUtils>.Instance.GetTimeDifference(lastTime);
-		int offlineTime = Mathf.Min(currentTime, kGame.kMaxOfflineTime);
-		return offlineTime;
+		int elapsedTime = Singleton<cUtils>.Instance.GetTimeDifference(lastTime);
+		return Mathf.Min(elapsedTime, kGame.kMaxOfflineTime);
 	}
 
 	public int GetOfflineTime()

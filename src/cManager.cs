@@ -109,8 +109,6 @@ public class cManager : Singleton <cManager>
 
 	public mPlayerManager GetManager (ContinentID continentsID, RegionID regionID, int managerID)
 	{
-		mPlayerManager playerManager = null;
-
 		string regionKey = continentsID + "-" + regionID;
 
 		if (_playerManagerDictionary.ContainsKey (regionKey))
@@ -128,7 +126,7 @@ public class cManager : Singleton <cManager>
 			}
 		}
 
-		return playerManager;
+		return null;
 	}
 
 	public List <mPlayerManager> GetManagers (ContinentID continentsID, RegionID regionID, ManagerType managerType)

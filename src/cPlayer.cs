@@ -137,7 +137,7 @@ public class cPlayer : Singleton<cPlayer>
     #endregion
 
 
-    #region CONTIENTS
+    #region CONTINENTS
     /// <summary>
     /// Continents are appended in unlock order, so a continent's list index equals its ContinentID
     /// value throughout this class.
@@ -431,9 +431,7 @@ public class cPlayer : Singleton<cPlayer>
     /// </summary>
     public mRegionUnlockInfo GetNextRegionUnlockInfo(ContinentID continentID)
     {
-        var array = System.Enum.GetValues(typeof(RegionID));
-
-        foreach (RegionID regionID in array)
+        foreach (RegionID regionID in System.Enum.GetValues(typeof(RegionID)))
         {
             if (!CheckRegionUnlocked(continentID, regionID))
                 return GetRegionUnlockInfo(continentID, regionID);
@@ -469,16 +467,16 @@ public class cPlayer : Singleton<cPlayer>
         int continentIndex = (int)continentsID;
         _player.ContinentsList[continentIndex].Coins += coins;
         // Holds the balance after the addition.
-        double coinsAnimStartValue = _player.ContinentsList[continentIndex].Coins;
+        double totalCoins = _player.ContinentsList[continentIndex].Coins;
 
         if (OnPlayerCoinsChange != null)
         {
             OnPlayerCoinsChange();
         }
 
-        Singleton<cHUD>.Instance.UpdateTotalCash(coinsAnimStartValue);
+        Singleton<cHUD>.Instance.UpdateTotalCash(totalCoins);
 
-        SaveCoins(continentsID, coinsAnimStartValue);
+        SaveCoins(continentsID, totalCoins);
         CheckForTomatoCropUnlock();
     }
 
@@ -486,7 +484,7 @@ public class cPlayer : Singleton<cPlayer>
     {
         int continentIndex = (int)continentsID;
         _player.ContinentsList[continentIndex].Coins -= coins;
-        double coinsAnimStartValue = GetTotalCoins(continentsID);
+        double totalCoins = GetTotalCoins(continentsID);
 
         if (OnPlayerCoinsChange != null)
         {
@@ -495,7 +493,7 @@ public class cPlayer : Singleton<cPlayer>
 
         Singleton<cHUD>.Instance.UpdateTotalCash(_player.ContinentsList[continentIndex].Coins);
 
-        SaveCoins(continentsID, coinsAnimStartValue);
+        SaveCoins(continentsID, totalCoins);
     }
 
     /// <summary>
@@ -503,8 +501,6 @@ public class cPlayer : Singleton<cPlayer>
     /// </summary>
     public void SaveCoins(ContinentID continentsID, double coins)
     {
-        int continentIndex = (int)continentsID;
-        string continentName = Player.ContinentsList[continentIndex].ContinentName;
         Singleton<cMasterPrefs>.Instance.SaveContinentCoins(continentsID, coins);
     }
     #endregion
@@ -818,7 +814,6 @@ public class cPlayer : Singleton<cPlayer>
         return continentIdleCash;
     }
 
-    #region IDELCASH
     public double GetIdleCash()
     {
         return GetIdleCash(CurrentSelectedContinentID, CurrentSelectedRegionID);
@@ -856,12 +851,8 @@ public class cPlayer : Singleton<cPlayer>
             maximumFarmCashPerSecond = maximumTractorCashPerSecond;
 
         // The bottleneck rate is divided by 10 before the boost is applied.
-        double idleCash = ((maximumFarmCashPerSecond / 10f) * boostMultiplier);
-
-
-        return idleCash;
+        return ((maximumFarmCashPerSecond / 10f) * boostMultiplier);
     }
-    #endregion
 
 
     public double GetMaximumIdleCashInContinent()
@@ -882,8 +873,7 @@ public class cPlayer : Singleton<cPlayer>
 
         for (int i = 0; i < continent.RegionList.Count; ++i)
         {
-            // Parsing i.ToString() yields the RegionID whose value is i.
-            var regionID = (RegionID)System.Enum.Parse(typeof(RegionID), i.ToString());
+            var regionID = (RegionID)i;
             double regionIdleCash = GetIdleCash(continentID, regionID);
 
             if (regionIdleCash > maximumIdlecash)
@@ -1044,8 +1034,8 @@ public class cPlayer : Singleton<cPlayer>
            && !tutorialInProgress
            && Singleton<cMasterPrefs>.Instance.IsTutorialComplete)
        {
-            double totalCoins = GetRegionUnlockCost(ContinentID.Crops, RegionID.Tomatto);
-            if(GetTotalCoins() >= totalCoins){
+            double tomatoUnlockCost = GetRegionUnlockCost(ContinentID.Crops, RegionID.Tomatto);
+            if(GetTotalCoins() >= tomatoUnlockCost){
                 StartTomatoUnlockTutorial();
             }
         }  
@@ -1068,9 +1058,7 @@ public class cPlayer : Singleton<cPlayer>
 
     mPlayerMission LoadMissionProgress(int id)
     {
-        mPlayerMission mission = Singleton<cMasterPrefs>.Instance.LoadMissionState(id);
-
-        return mission;
+        return Singleton<cMasterPrefs>.Instance.LoadMissionState(id);
     }
 
 }

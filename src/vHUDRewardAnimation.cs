@@ -11,12 +11,12 @@ public class vHUDRewardAnimation : MonoBehaviour
     public Image rewardItem;
 
     private ImageObjectsPool imageObjectsPool;
-    private Sprite cashSprite;
+    private Sprite superCashSprite;
 
     public void Open()
     {
         imageObjectsPool = new ImageObjectsPool(30, rewardItem, transform);
-        cashSprite = Singleton<cUtils>.Instance.GetSuperCashSprite();
+        superCashSprite = Singleton<cUtils>.Instance.GetSuperCashSprite();
         DisableContainer();
     }
 
@@ -25,33 +25,32 @@ public class vHUDRewardAnimation : MonoBehaviour
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.CashCollect);
         float iterations = (float)Math.Floor(Mathf.Clamp((float)rewardQuantity, 1f, maxObjects));
 
-        Dictionary<Vector3, GameObject> woolObjs = new Dictionary<Vector3, GameObject>();
+        Dictionary<Vector3, GameObject> rewardObjects = new Dictionary<Vector3, GameObject>();
 
         double eachImageReward = Math.Round(rewardQuantity / iterations);
-        float time = DisperseObjects(woolObjs, iterations, rewardType);
+        float time = DisperseObjects(rewardObjects, iterations, rewardType);
 
-        foreach (KeyValuePair<Vector3, GameObject> rewardObject in woolObjs)
+        foreach (KeyValuePair<Vector3, GameObject> rewardObject in rewardObjects)
         {
             StartCoroutine(PlayPushRewardEffect(rewardObject, time, eachImageReward, rewardType, target));
         }
 
-        double remainingReward = eachImageReward * iterations;
-        double extraReward = rewardQuantity - remainingReward;
+        double distributedReward = eachImageReward * iterations;
+        double extraReward = rewardQuantity - distributedReward;
         AddReward(extraReward, rewardType);
     }
 
-    private float DisperseObjects(Dictionary<Vector3, GameObject> woolObjs, float loopCount, RewardType rewardType)
+    private float DisperseObjects(Dictionary<Vector3, GameObject> rewardObjects, float loopCount, RewardType rewardType)
     {
         float time = 0.3f;
-        GameObject rewardObject = null;
 
         for (int i = 0; i < loopCount; i++)
         {
-            rewardObject = GetImageObject(GetCurrencySprite(rewardType));
-            Vector3 vector = UnityEngine.Random.insideUnitCircle * 200;
+            GameObject rewardObject = GetImageObject(GetCurrencySprite(rewardType));
+            Vector3 scatterPosition = UnityEngine.Random.insideUnitCircle * 200;
 
-            rewardObject.transform.DOLocalMove(vector, time);
-            woolObjs.Add(vector, rewardObject);
+            rewardObject.transform.DOLocalMove(scatterPosition, time);
+            rewardObjects.Add(scatterPosition, rewardObject);
         }
 
         return time;
@@ -98,7 +97,7 @@ public class vHUDRewardAnimation : MonoBehaviour
             case RewardType.Cash:
                 return Singleton<cUtils>.Instance.GetCoinSprite();
             case RewardType.SuperCash:
-                return cashSprite;
+                return superCashSprite;
             default:
                 return Singleton<cUtils>.Instance.GetCoinSprite();
         }
