@@ -292,9 +292,9 @@ public class MiniVan : MonoBehaviour
         walkingTime /= _walkingSpeed;
 
         // Lower indices wait longer: index 0 waits 0.25 s and index 5 starts at once.
-        float multiplier = (5 - index) * 0.05f;
+        float startDelay = (5 - index) * 0.05f;
         currentSequence = DOTween.Sequence()
-        .AppendInterval(multiplier)
+        .AppendInterval(startDelay)
         .AppendCallback(() =>
         {
             transform.DOScaleX(1f, 0f);
@@ -303,7 +303,7 @@ public class MiniVan : MonoBehaviour
             animator.speed = _walkingSpeed * _speedScale;
         })
         .Append(transform.DOLocalMoveX(EndPosition, walkingTime).SetEase(Ease.Linear))
-        .AppendCallback((StartLoading))
+        .AppendCallback(StartLoading)
         .Play();
 
         currentSequence.timeScale = _speedScale;
@@ -311,7 +311,7 @@ public class MiniVan : MonoBehaviour
 
     private void StartLoading()
     {
-        animator.speed = 1 * _speedScale;
+        animator.speed = _speedScale;
         animator.Play("MiniVanIdle");
         StartCoroutine(LoadHarvest());
     }

@@ -25,7 +25,7 @@ public class PinchableScrollRect : ScrollRect
 
     private const float DOUBLE_TAP_MAX_TIME = 0.4f;
     private const float DOUBLE_TAP_MAX_DISTANCE = 0.05f;
-    private float _minDoubleClickTime = 0.25f;
+    private float _maxDoubleClickTime = 0.25f;
     private float _lastClickTime = 0f;
 
     private float lastPinchDistance;
@@ -125,7 +125,7 @@ public class PinchableScrollRect : ScrollRect
         if (Application.isEditor && Input.GetButtonDown("Fire1") && Input.touchCount == 0 && !_isPinching)
         {
 
-            if (Time.time - _lastClickTime < _minDoubleClickTime)
+            if (Time.time - _lastClickTime < _maxDoubleClickTime)
             {
                 ChangePivotToPos(Input.mousePosition);
                 _currentZoom = _currentZoom < 0.9 ? _maxZoom : _minZoom;
@@ -287,9 +287,9 @@ public class PinchableScrollRect : ScrollRect
         Vector2 pivot = content.pivot;
         Rect rect = content.rect;
         Vector2 size = rect.size;
-        Vector2 t = new Vector2(pivot.x * size.x, pivot.y * size.y);
-        Vector2 o = t + _startPinchCenterPosition;
-        SetPivot(content, new Vector2(o.x / rect.width, o.y / rect.height));
+        Vector2 pivotPosition = new Vector2(pivot.x * size.x, pivot.y * size.y);
+        Vector2 newPivotPosition = pivotPosition + _startPinchCenterPosition;
+        SetPivot(content, new Vector2(newPivotPosition.x / rect.width, newPivotPosition.y / rect.height));
     }
 
     /// <summary>

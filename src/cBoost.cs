@@ -55,10 +55,10 @@ public class cBoost : Singleton<cBoost>
     /// </summary>
     private void ManageBoost()
     {
-        int prevTimeInSeconds = cMasterPrefs.Instance.GetSpinWheelTime();
-        int currentSystemTimeInSecods = cUtils.Instance.GetSystemTimeNow();
+        int nextSpinTime = cMasterPrefs.Instance.GetSpinWheelTime();
+        int timeNow = cUtils.Instance.GetSystemTimeNow();
 
-        if (currentSystemTimeInSecods >= prevTimeInSeconds)
+        if (timeNow >= nextSpinTime)
         {
             boostView.ManageAdsButtonState(true);
             if (showTutorial)
@@ -112,20 +112,20 @@ public class cBoost : Singleton<cBoost>
     /// </summary>
     private int GetRewardIndex()
     {
-        float farmTokenProbability = 65f;
+        float cashProbability = 65f;
         float superCashProbability = 25f;
-        float coinProbability = 10f;
+        float multiplierProbability = 10f;
 
-        bool isBoostonasPlayer = false;
+        bool hasActiveBoost = false;
 
-        int boostFactorAsPlayerHas = -1;
+        int activeBoostMultiplier = -1;
 
         mPlayerBoost boost = cMasterPrefs.Instance.LoadBoost(cGameplay.Instance.CurrentContinentID, cGameplay.Instance.CurrentRegionID);
 
         if (boost.BoostEndTime > cUtils.Instance.GetSystemTimeNow())
         {
-            isBoostonasPlayer = true;
-            boostFactorAsPlayerHas = boost.BoostMultiplier;
+            hasActiveBoost = true;
+            activeBoostMultiplier = boost.BoostMultiplier;
         }
 
         bool hasPlayerWatchedSameBoost = false;
@@ -133,16 +133,16 @@ public class cBoost : Singleton<cBoost>
         if (hasPlayerWatchedSameBoost)
             return GetCashRewardIndex(50, 50, 0);
 
-        if (isBoostonasPlayer)
+        if (hasActiveBoost)
         {
-            farmTokenProbability = 80;
-            coinProbability = 10;
+            cashProbability = 80;
+            multiplierProbability = 10;
             superCashProbability = 10;
         }
         else
         {
-            farmTokenProbability = 50;
-            coinProbability = 50;
+            cashProbability = 50;
+            multiplierProbability = 50;
             superCashProbability = 0;
         }
 
@@ -150,19 +150,19 @@ public class cBoost : Singleton<cBoost>
         int rewardIndex = 0;
         // Example with no boost: the total is 100, a value below 50 picks a cash slot and anything
         // else picks a multiplier slot.
-        float randomVAlue = UnityEngine.Random.Range(0, farmTokenProbability + coinProbability + superCashProbability);
-        if (randomVAlue < farmTokenProbability)
+        float randomValue = UnityEngine.Random.Range(0, cashProbability + multiplierProbability + superCashProbability);
+        if (randomValue < cashProbability)
         {
             if (hasPlayerWatchedSameBoost)
                 rewardIndex = GetCashRewardIndex(50, 50, 0);
             else
                 rewardIndex = GetCashRewardIndex(25, 35, 40);
         }
-        else if (randomVAlue < farmTokenProbability + coinProbability)
+        else if (randomValue < cashProbability + multiplierProbability)
         {
             // When the active multiplier equals slot 2's factor, slot 2 is always chosen.
             // Otherwise slots 2 and 6 are equally likely.
-            if (isBoostonasPlayer && boostFactorAsPlayerHas == boostFactors[2])
+            if (hasActiveBoost && activeBoostMultiplier == boostFactors[2])
                 rewardIndex = GetBoostRewardIndex(100, 0);
             else
                 rewardIndex = GetBoostRewardIndex(50, 50);
@@ -181,13 +181,13 @@ public class cBoost : Singleton<cBoost>
     int GetCashRewardIndex(float largeProbability, float mediumProbability, float smallProbability)
     {
         int rewardIndex = 0;
-        float randomVAlueForFarmTokenIndex = UnityEngine.Random.Range(0, largeProbability + mediumProbability + smallProbability);
+        float randomValue = UnityEngine.Random.Range(0, largeProbability + mediumProbability + smallProbability);
 
-        if (randomVAlueForFarmTokenIndex < largeProbability)
+        if (randomValue < largeProbability)
         {
             rewardIndex = 3;
         }
-        else if (randomVAlueForFarmTokenIndex < largeProbability + mediumProbability)
+        else if (randomValue < largeProbability + mediumProbability)
         {
             rewardIndex = 7;
         }
@@ -209,9 +209,9 @@ public class cBoost : Singleton<cBoost>
     int GetBoostRewardIndex(float largeProbability, float smallProbability)
     {
         int rewardIndex = 0;
-        float randomVAlueForFarmTokenIndex = UnityEngine.Random.Range(0, largeProbability + smallProbability);
+        float randomValue = UnityEngine.Random.Range(0, largeProbability + smallProbability);
 
-        if (randomVAlueForFarmTokenIndex < largeProbability)
+        if (randomValue < largeProbability)
         {
             rewardIndex = 2;
         }
@@ -225,9 +225,9 @@ public class cBoost : Singleton<cBoost>
     int GetSuperCashRewardIndex(float largeProbability, float smallProbability)
     {
         int rewardIndex = 0;
-        float randomVAlueForFarmTokenIndex = UnityEngine.Random.Range(0, largeProbability + smallProbability);
+        float randomValue = UnityEngine.Random.Range(0, largeProbability + smallProbability);
 
-        if (randomVAlueForFarmTokenIndex < largeProbability)
+        if (randomValue < largeProbability)
         {
             rewardIndex = 4;
         }
@@ -299,7 +299,7 @@ public class cBoost : Singleton<cBoost>
     {
         spinning = false;
         RewardType prizeType = boostTypes[rewardIndex];
-        float m = boostFactors[rewardIndex];
+        float boostFactor = boostFactors[rewardIndex];
 
 
         switch (prizeType)
@@ -308,7 +308,7 @@ public class cBoost : Singleton<cBoost>
                 // 300 seconds, which is 5 minutes.
                 int boostTime = 300;
 
-                Sprite s = boostView.boostRefference.spinWheel.prizeIcons[rewardIndex].sprite;
+                Sprite prizeIcon = boostView.boostRefference.spinWheel.prizeIcons[rewardIndex].sprite;
                 mPlayerBoost boost = new mPlayerBoost
                 {
                     ContinentID = cPlayer.Instance.CurrentSelectedContinentID,
@@ -326,7 +326,7 @@ public class cBoost : Singleton<cBoost>
                     ID = boost.BoostMultiplier > 2 ? 2 : 0,
                     Multiplier = boost.BoostMultiplier,
                     Time = boostTime
-                }, s);
+                }, prizeIcon);
                 break;
             
             case RewardType.Cash:
@@ -338,12 +338,11 @@ public class cBoost : Singleton<cBoost>
                 if (playerIdlecash < 25)
                     playerIdlecash = 25;
 
-               double rewardCash = m * playerIdlecash;
-                cHUD.Instance.AnimateReward(rewardCash, RewardType.Cash);
+                cHUD.Instance.AnimateReward(boostFactor * playerIdlecash, RewardType.Cash);
                 break;
             
             case RewardType.SuperCash:
-                cHUD.Instance.AnimateReward(m, RewardType.SuperCash);
+                cHUD.Instance.AnimateReward(boostFactor, RewardType.SuperCash);
                 break;
         }
         

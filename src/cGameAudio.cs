@@ -288,12 +288,12 @@ public class cGameAudio : Singleton<cGameAudio>
     IEnumerator PlaySoundAfterTimeCoroutine(kAudio.SFX soundClip, float startDelay, float time, float playAfterEvery)
     {
         yield return new WaitForSeconds(startDelay);
-        float internalTime = 0;
-        while (internalTime < time)
+        float elapsedTime = 0;
+        while (elapsedTime < time)
         {
             // Goes through PlaySFX, so the sound setting and vibration apply on every repeat.
             cGameAudio.Instance.PlaySFX(soundClip);
-            internalTime += playAfterEvery;
+            elapsedTime += playAfterEvery;
             yield return new WaitForSeconds(playAfterEvery);
         }
     }

@@ -653,7 +653,7 @@ public class cGameplay : Singleton<cGameplay> {
                 _playerTractorManager = Singleton<cManager>.Instance.GetManager(CurrentContinentID, CurrentRegionID, _playerTractor.ManagerID);
             }
             gameplayView.gameplayReferences.SetTractorManagerImage(_playerTractorManager.Rank, false);
-            gameplayView.gameplayReferences.tractorManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.Tractor, _playerTractorManager.BoostType);
+            gameplayView.gameplayReferences.tractorManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostSprite(ManagerType.Tractor, _playerTractorManager.BoostType);
             gameplayView.gameplayReferences.tractorManagerBoostImage.SetNativeSize();
         }
     }
@@ -865,7 +865,7 @@ public class cGameplay : Singleton<cGameplay> {
         _playerTractor.ManagerID = _playerTractorManager.ID;
         Singleton<cPlayer>.Instance.AssignTractorManager(CurrentContinentID, CurrentRegionID, _playerTractor.ManagerID);
         gameplayView.gameplayReferences.SetTractorManagerImage(_playerTractorManager.Rank, false);
-        gameplayView.gameplayReferences.tractorManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.Tractor, _playerTractorManager.BoostType);
+        gameplayView.gameplayReferences.tractorManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostSprite(ManagerType.Tractor, _playerTractorManager.BoostType);
         gameplayView.gameplayReferences.tractorManagerBoostImage.SetNativeSize();
 
         if (!isTractorAnimating) {
@@ -987,7 +987,7 @@ public class cGameplay : Singleton<cGameplay> {
                 _playerMiniVanManager = Singleton<cManager>.Instance.GetManager(_currentContinentID, _currentRegionID, _playerMiniVan.ManagerID);
             }
             gameplayView.gameplayReferences.SetMiniVanManagerImage(_playerMiniVanManager.Rank, false);
-            gameplayView.gameplayReferences.minivanManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.MiniVan, _playerMiniVanManager.BoostType);
+            gameplayView.gameplayReferences.minivanManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostSprite(ManagerType.MiniVan, _playerMiniVanManager.BoostType);
             gameplayView.gameplayReferences.minivanManagerBoostImage.SetNativeSize();
         }
     }
@@ -1061,7 +1061,7 @@ public class cGameplay : Singleton<cGameplay> {
         _playerMiniVan.ManagerID = _playerMiniVanManager.ID;
         Singleton<cPlayer>.Instance.AssignMiniVanManager(CurrentContinentID, CurrentRegionID, _playerMiniVan.ManagerID);
         gameplayView.gameplayReferences.SetMiniVanManagerImage(_playerMiniVanManager.Rank, false);
-        gameplayView.gameplayReferences.minivanManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(ManagerType.MiniVan, _playerMiniVanManager.BoostType);
+        gameplayView.gameplayReferences.minivanManagerBoostImage.sprite = Singleton<cUtils>.Instance.GetManagerBoostSprite(ManagerType.MiniVan, _playerMiniVanManager.BoostType);
         gameplayView.gameplayReferences.minivanManagerBoostImage.SetNativeSize();
 
         for (int i = 0; i < miniVansList.Count; i++) {

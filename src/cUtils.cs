@@ -103,7 +103,7 @@ public class cUtils : Singleton<cUtils> {
             return value.ToString();
         }
 
-        // Coin Time Converter
+        // Coins below the HUD limit show the whole grouped number
         if (value < kUtils.kMinHudCoinLimit && isCoin) {
             return value.ToString("N0");
         } 
@@ -144,9 +144,7 @@ public class cUtils : Singleton<cUtils> {
     }
 
     public int GetTimeDifference(int timeNow,int timeBefore) {
-        var timeDifference = (timeNow - timeBefore);
-
-        return timeDifference;
+        return timeNow - timeBefore;
     }
 
     /// <summary>
@@ -154,10 +152,7 @@ public class cUtils : Singleton<cUtils> {
     /// </summary>
     public int GetRemainingTime(int time) {
 
-        var timeNow = GetSystemTimeNow();
-        var timeDifference = GetTimeDifference(time, timeNow);
-
-        return timeDifference;
+        return GetTimeDifference(time, GetSystemTimeNow());
     }
 
     /// <summary>
@@ -165,10 +160,7 @@ public class cUtils : Singleton<cUtils> {
     /// </summary>
     public int GetTimeDifference(int timeBefore) {
 
-        var timeNow = GetSystemTimeNow();
-        var timeDifference = GetTimeDifference(timeNow, timeBefore);
-
-        return timeDifference;
+        return GetTimeDifference(GetSystemTimeNow(), timeBefore);
     }
 
     public string GetUITimeFormat(float timeInSec) {
@@ -184,7 +176,7 @@ public class cUtils : Singleton<cUtils> {
 
         var sec = timeInSec % 60;
         var min = timeInSec / 60;
-        var mim = min % 60;
+        var minute = min % 60;
         var hours = min / 60;
         var hour = hours % 24;
         var days = hours / 24;
@@ -207,8 +199,8 @@ public class cUtils : Singleton<cUtils> {
             resolution++;
         }
 
-        if (mim > 0 && resolution < 2) {
-            time = time + " " + mim + "m";
+        if (minute > 0 && resolution < 2) {
+            time = time + " " + minute + "m";
             resolution++;
         }
 
@@ -228,7 +220,7 @@ public class cUtils : Singleton<cUtils> {
 
         var sec = timeInSec % 60;
         var min = timeInSec / 60;
-        var mim = min % 60;
+        var minute = min % 60;
         var hours = min / 60;
         var hour = hours % 24;
 
@@ -245,16 +237,16 @@ public class cUtils : Singleton<cUtils> {
         }
 
         //mins
-        if (mim == 0) {
+        if (minute == 0) {
             time += "00";
         }
-        else if(mim > 0) {
+        else if(minute > 0) {
 
-            if (mim < 10) {
+            if (minute < 10) {
                 time += "0";
             }
 
-            time += mim;
+            time += minute;
         }
 
         time += ":";
@@ -304,15 +296,13 @@ public class cUtils : Singleton<cUtils> {
 
 
 
-    #region Lisener Methods
+    #region Cost Factors
 
     /// <summary>
     /// Returns the first tier whose inclusive StartLevel..EndLevel range contains the level, so
     /// earlier tiers win on overlap. Returns null if no tier matches.
     /// </summary>
     public mCostFactors GetCostFactor(int level) {
-        mCostFactors cost = null;
-
         for (int i = 0; i < _costMultiplier.Count; i++) {
 
             if (_costMultiplier[i].StartLevel <= level && _costMultiplier[i].EndLevel >= level) {
@@ -320,12 +310,10 @@ public class cUtils : Singleton<cUtils> {
             }
         }
 
-        return cost;
+        return null;
     }
 
     public mCostFactors GetFarmCostFactor(int level) {
-        mCostFactors cost = null;
-
         for (int i = 0; i < _farmCostMultiplier.Count; i++) {
 
             if (_farmCostMultiplier[i].StartLevel <= level && _farmCostMultiplier[i].EndLevel >= level) {
@@ -333,7 +321,7 @@ public class cUtils : Singleton<cUtils> {
             }
         }
 
-        return cost;
+        return null;
     }
 
     #endregion
@@ -428,7 +416,7 @@ public class cUtils : Singleton<cUtils> {
         }
     }
 
-    public Sprite GetManagerBoostType(ManagerType managerType,ManagerBoostType boostType) {
+    public Sprite GetManagerBoostSprite(ManagerType managerType,ManagerBoostType boostType) {
 
         var key = "Boost_" + (int)(boostType);
 
@@ -463,7 +451,7 @@ public class cUtils : Singleton<cUtils> {
     /// These icons are cached in their own fields rather than in the dictionary. Unknown manager or
     /// property names return null.
     /// </summary>
-    public Sprite GetSpriteType(ManagerType managerType,string propertyType) {
+    public Sprite GetPropertySprite(ManagerType managerType,string propertyType) {
 
         if (managerType == ManagerType.Farmer) {
 
@@ -612,11 +600,11 @@ public class cUtils : Singleton<cUtils> {
 
         string did = "DID%3A%20" +  WWW.EscapeURL(SystemInfo.deviceUniqueIdentifier);
 
-        var PlayfabID = cPlayfabServer.Instance.PlayfabID;
+        var playfabID = cPlayfabServer.Instance.PlayfabID;
 
         // An empty PlayFab ID shows as "Not Connected" in the mail body.
-        if(PlayfabID == string.Empty) {
-            PlayfabID = "Not%20Connected";
+        if(playfabID == string.Empty) {
+            playfabID = "Not%20Connected";
         }
 
         // The blank lines leave room for the player's message above the device details line.
@@ -629,7 +617,7 @@ public class cUtils : Singleton<cUtils> {
         mail = mail.Replace("_Version_", version);
         mail = mail.Replace("_Platform_", platform);
         mail = mail.Replace("_DID_", did);
-        mail = mail.Replace("_PlayfabID_", "Playfab%20ID%3A%20" + PlayfabID);
+        mail = mail.Replace("_PlayfabID_", "Playfab%20ID%3A%20" + playfabID);
 
         Application.OpenURL(mail);
     }
@@ -643,9 +631,7 @@ public class cUtils : Singleton<cUtils> {
             return 0;
         }
 
-        var superCash = Math.Ceiling(timeInSec / 60.0); //superCash for each minute
-
-        return superCash;
+        return Math.Ceiling(timeInSec / 60.0); //superCash for each minute
     }
     #endregion
 

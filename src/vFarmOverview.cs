@@ -146,7 +146,7 @@ public class vFarmOverview
 
 	private void SetManagerBoostInfo (rFarmOverviewCell rowObject, mFarmOverview managerModel)
 	{
-		rowObject.managerBoostTypeIcon.sprite = Singleton<cUtils>.Instance.GetManagerBoostType(managerModel.Type, managerModel.BoostType);
+		rowObject.managerBoostTypeIcon.sprite = Singleton<cUtils>.Instance.GetManagerBoostSprite(managerModel.Type, managerModel.BoostType);
 		string boostString ;
 		float modifier = Singleton<cManager> .Instance.GetManagerBoostFactor (managerModel.Type, managerModel.Rank, managerModel.BoostType);
 		int modifierInInt = (int)modifier;
