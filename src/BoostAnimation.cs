@@ -25,7 +25,7 @@ public class BoostAnimation : MonoBehaviour
 		bolt.localScale = Vector3.one * 10f;
 		StartCoroutine(PlayFlashEffect());
 		DOTween.Sequence().Append(bolt.DOScale(Vector3.one, 0.2f)).SetEase(Ease.Linear)
-			.AppendInterval(0.033333335f)
+			.AppendInterval(kGame.kMinTweenTime)
 			.AppendCallback(ShakeWorld)
 			.AppendInterval(0.15f)
 			.AppendCallback(AnimationEnded);
@@ -35,10 +35,10 @@ public class BoostAnimation : MonoBehaviour
 	{
 		// The flash waits one frame, then stays visible for two frames.
 		yield return null;
-		flashObject.SetActive(value: true);
+		flashObject.SetActive(true);
 		yield return null;
 		yield return null;
-		flashObject.SetActive(value: false);
+		flashObject.SetActive(false);
 	}
 
 	private void ShakeWorld()

@@ -17,7 +17,7 @@ public class cAnalytics : Singleton<cAnalytics>
     /// Whole-second Time.time at the last resume or reset. It is subtracted so that paused time is
     /// left out of the bridge unlock total.
     /// </summary>
-    private int bridgeUnlockErrorTime;
+    private int bridgeUnlockResumeTime;
 
     /// <summary>
     /// Adds the active span since the last resume to the stored total before the game pauses.
@@ -29,13 +29,12 @@ public class cAnalytics : Singleton<cAnalytics>
 
     public void GameResumed()
     {
-        bridgeUnlockErrorTime = (int)Time.time;
+        bridgeUnlockResumeTime = (int)Time.time;
     }
 
     public void SendEvent(string eventName)
     {
-        Dictionary<string, object> data = GetUserData();
-        SendEvent(eventName, data);
+        SendEvent(eventName, GetUserData());
     }
 
 
@@ -61,19 +60,16 @@ public class cAnalytics : Singleton<cAnalytics>
 
     private Dictionary<string, object> GetUserData()
     {
-        Dictionary<string, object> data = new Dictionary<string, object>
+        return new Dictionary<string, object>
         {
             { "GemsPurchaseCount", Singleton<cMasterPrefs>.Instance.GemsPurchaseCount },
             { "CoinsPurchaseCount", Singleton<cMasterPrefs>.Instance.CoinsPurchaseCount }
         };
-
-        return data;
     }
 
     public void SendBridgeUnlockDeltaTimeEvent(int number)
     {
-        string time = GetBridgeUnlockDeltaTimeString();
-        SendEvent("Bridge" + number + "_Upgrade_Time", time);
+        SendEvent("Bridge" + number + "_Upgrade_Time", GetBridgeUnlockDeltaTimeString());
     }
 
     public string GetBridgeUnlockDeltaTimeString()
@@ -107,7 +103,7 @@ public class cAnalytics : Singleton<cAnalytics>
         int deltaTime = Singleton<cMasterPrefs>.Instance.BridgeUnlockDeltaTime;
         // Example: stored 40, resumed at 100 and now at 160 gives 40 + 160 - 100 = 100 seconds.
         deltaTime += (int)Time.time;
-        deltaTime -= bridgeUnlockErrorTime;
+        deltaTime -= bridgeUnlockResumeTime;
         Singleton<cMasterPrefs>.Instance.BridgeUnlockDeltaTime = deltaTime;
     }
     /// <summary>
@@ -116,6 +112,6 @@ public class cAnalytics : Singleton<cAnalytics>
     public void ResetBridgeUnlockDeltaTime()
     {
         Singleton<cMasterPrefs>.Instance.BridgeUnlockDeltaTime = 0;
-        bridgeUnlockErrorTime = (int)Time.time;
+        bridgeUnlockResumeTime = (int)Time.time;
     }
 }

@@ -301,12 +301,12 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         // loading stops at this count.
         _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_COUNT", managersDictionary.Count);
         int mIndex = 0;
-        foreach (KeyValuePair<string, mManagerCount> keyvill in managersDictionary)
+        foreach (KeyValuePair<string, mManagerCount> entry in managersDictionary)
         {
-            _playerPrefs.SetString("PLAYER_MANAGERSCOUNT_KEY_CONTINENT_REGION_ID" + mIndex, keyvill.Key);
-            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT" + mIndex, keyvill.Value.FarmManagerCount);
-            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT" + mIndex, keyvill.Value.TractorManagerCount);
-            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT" + mIndex, keyvill.Value.MinivanManagerCount);
+            _playerPrefs.SetString("PLAYER_MANAGERSCOUNT_KEY_CONTINENT_REGION_ID" + mIndex, entry.Key);
+            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT" + mIndex, entry.Value.FarmManagerCount);
+            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT" + mIndex, entry.Value.TractorManagerCount);
+            _playerPrefs.SetInt("PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT" + mIndex, entry.Value.MinivanManagerCount);
             mIndex++;
         }
     }
@@ -318,43 +318,43 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
     Dictionary<string, List<mPlayerManager>> LoadPlayerManagers()
     {
         int mCount = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_COUNT", 0);
-        mPlayerManager mPlayerManager;
+        mPlayerManager playerManager;
         Dictionary<string, List<mPlayerManager>> playerManagerDictionary = new Dictionary<string, List<mPlayerManager>>();
         for (int i = 0; i < mCount; i++)
         {
-            mPlayerManager = new mPlayerManager();
-            mPlayerManager.ID = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_ID" + i, -1);
-            mPlayerManager.Name = _playerPrefs.GetString("PLAYER_MANAGER_KEY_NAME" + i, string.Empty);
+            playerManager = new mPlayerManager();
+            playerManager.ID = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_ID" + i, -1);
+            playerManager.Name = _playerPrefs.GetString("PLAYER_MANAGER_KEY_NAME" + i, string.Empty);
             string rName = _playerPrefs.GetString("PLAYER_MANAGER_KEY_RANK" + i, ManagerRank.Junior.ToString());
             // Enum.Parse throws ArgumentException if the stored name is not a member. Renaming an
             // enum member therefore breaks loading of saves that hold the old name.
-            mPlayerManager.Rank = (ManagerRank)System.Enum.Parse(typeof(ManagerRank), rName);
+            playerManager.Rank = (ManagerRank)System.Enum.Parse(typeof(ManagerRank), rName);
             string tName = _playerPrefs.GetString("PLAYER_MANAGER_KEY_TYPE" + i, ManagerType.Farmer.ToString());
-            mPlayerManager.Type = (ManagerType)System.Enum.Parse(typeof(ManagerType), tName);
+            playerManager.Type = (ManagerType)System.Enum.Parse(typeof(ManagerType), tName);
             string bName = _playerPrefs.GetString("PLAYER_MANAGER_KEY_BOOST_TYPE" + i, ManagerBoostType.WorkingSpeed.ToString());
-            mPlayerManager.BoostType = (ManagerBoostType)System.Enum.Parse(typeof(ManagerBoostType), bName);
-            mPlayerManager.IsAssigned = _playerPrefs.GetBool("PLAYER_MANAGER_KEY_IS_ASSIGNED" + i, false);
-            mPlayerManager.PurchaseCost = _playerPrefs.GetDouble("PLAYER_MANAGER_KEY_PURCHASE_COST" + i, 1);
+            playerManager.BoostType = (ManagerBoostType)System.Enum.Parse(typeof(ManagerBoostType), bName);
+            playerManager.IsAssigned = _playerPrefs.GetBool("PLAYER_MANAGER_KEY_IS_ASSIGNED" + i, false);
+            playerManager.PurchaseCost = _playerPrefs.GetDouble("PLAYER_MANAGER_KEY_PURCHASE_COST" + i, 1);
             // With no stored time, both boost time and ready time default to the current system
             // time.
-            mPlayerManager.BoostTime = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_BOOST_TIME" + i, cUtils.Instance.GetSystemTimeNow());
-            mPlayerManager.ReadyTime = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_READY_TIME" + i, cUtils.Instance.GetSystemTimeNow());
+            playerManager.BoostTime = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_BOOST_TIME" + i, cUtils.Instance.GetSystemTimeNow());
+            playerManager.ReadyTime = _playerPrefs.GetInt("PLAYER_MANAGER_KEY_READY_TIME" + i, cUtils.Instance.GetSystemTimeNow());
             string cIdName = _playerPrefs.GetString("PLAYER_MANAGER_KEY_CONTINENT_ID" + i, ContinentID.Crops.ToString());
-            mPlayerManager.ContinentsID = (ContinentID)System.Enum.Parse(typeof(ContinentID), cIdName);
+            playerManager.ContinentsID = (ContinentID)System.Enum.Parse(typeof(ContinentID), cIdName);
             string rIdName = _playerPrefs.GetString("PLAYER_MANAGER_KEY_REGION_ID" + i, RegionID.Corn.ToString());
-            mPlayerManager.RegionID = (RegionID)System.Enum.Parse(typeof(RegionID), rIdName);
+            playerManager.RegionID = (RegionID)System.Enum.Parse(typeof(RegionID), rIdName);
 
-            string regionKey = mPlayerManager.ContinentsID + "-" + mPlayerManager.RegionID;
+            string regionKey = playerManager.ContinentsID + "-" + playerManager.RegionID;
             if (playerManagerDictionary.ContainsKey(regionKey))
             {
                 List<mPlayerManager> list = playerManagerDictionary[regionKey];
-                list.Add(mPlayerManager);
+                list.Add(playerManager);
                 playerManagerDictionary[regionKey] = list;
             }
             else
             {
                 List<mPlayerManager> list = new List<mPlayerManager>();
-                list.Add(mPlayerManager);
+                list.Add(playerManager);
                 playerManagerDictionary.Add(regionKey, list);
             }
         }
@@ -368,21 +368,20 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
     /// </summary>
     void SavePlayerManagers(Dictionary<string, List<mPlayerManager>> playerManagerList)
     {
-        int mtemp = 0;
+        int slotOffset = 0;
         foreach (KeyValuePair<string, List<mPlayerManager>> mItem in playerManagerList)
         {
             List<mPlayerManager> mValue = mItem.Value;
             for (int mValueIndex = 0; mValueIndex < mValue.Count; mValueIndex++)
             {
-                int index = mValueIndex + mtemp;
-                UpdatePlayerManager(mValue[mValueIndex], index);
+                UpdatePlayerManager(mValue[mValueIndex], mValueIndex + slotOffset);
             }
-            mtemp += mValue.Count;
+            slotOffset += mValue.Count;
         }
 
         // The count is written after the entries. Slots at or above it keep stale data, but
         // LoadPlayerManagers never reads past the count.
-        _playerPrefs.SetInt("PLAYER_MANAGER_KEY_COUNT", mtemp);
+        _playerPrefs.SetInt("PLAYER_MANAGER_KEY_COUNT", slotOffset);
     }
 
     void UpdatePlayerManager(mPlayerManager playerManager, int index)
@@ -417,9 +416,9 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         return _playerPrefs.GetBool("FIRST_TIME_MANAGERS_BOOSTED", true);
     }
 
-    public void SetFirstTimeManagersBoosted(bool flag)
+    public void SetFirstTimeManagersBoosted(bool enabled)
     {
-        _playerPrefs.SetBool("FIRST_TIME_MANAGERS_BOOSTED", flag);
+        _playerPrefs.SetBool("FIRST_TIME_MANAGERS_BOOSTED", enabled);
     }
 
     #endregion
@@ -470,8 +469,7 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         int pboostCount = _playerPrefs.GetInt("PREMIUM_BOOST_INVENTORY_COUNT", 0);
         for (int i = 0; i < pboostCount; i++)
         {
-            mPremiumBoost boost = LoadPremiumBoost(i);
-            _premiumBoostInventory.Add(boost);
+            _premiumBoostInventory.Add(LoadPremiumBoost(i));
         }
         return _premiumBoostInventory;
     }
@@ -1027,17 +1025,17 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
     /// <summary>
     /// The count is written first. Slots above a shrunken count remain in prefs but are never read.
     /// </summary>
-    public void SavePendingPurchases(List<mStoreRecipt> storeRecipt)
+    public void SavePendingPurchases(List<mStoreRecipt> receipts)
     {
-        _playerPrefs.SetInt("KEY_PENDING_PURCHASE_COUNT", storeRecipt.Count);
-        for (int rIndex = 0; rIndex < storeRecipt.Count; rIndex++)
+        _playerPrefs.SetInt("KEY_PENDING_PURCHASE_COUNT", receipts.Count);
+        for (int rIndex = 0; rIndex < receipts.Count; rIndex++)
         {
-            _playerPrefs.SetString("KEY_RECIPT_IAP" + rIndex, storeRecipt[rIndex].Receipt);
-            _playerPrefs.SetString("KEY_SIGNATURE_IAP" + rIndex, storeRecipt[rIndex].Signature);
-            _playerPrefs.SetString("KEY_CURRENCY_CODE_IAP" + rIndex, storeRecipt[rIndex].CurrencyCode);
+            _playerPrefs.SetString("KEY_RECIPT_IAP" + rIndex, receipts[rIndex].Receipt);
+            _playerPrefs.SetString("KEY_SIGNATURE_IAP" + rIndex, receipts[rIndex].Signature);
+            _playerPrefs.SetString("KEY_CURRENCY_CODE_IAP" + rIndex, receipts[rIndex].CurrencyCode);
             // The price is stored through an int cast and read back through a uint cast.
-            _playerPrefs.SetInt("KEY_PURCHASE_PRICE_IAP" + rIndex, (int)storeRecipt[rIndex].PurchasePrice);
-            _playerPrefs.SetString("KEY_PRODUCT_ID_IAP" + rIndex, storeRecipt[rIndex].ProductID);
+            _playerPrefs.SetInt("KEY_PURCHASE_PRICE_IAP" + rIndex, (int)receipts[rIndex].PurchasePrice);
+            _playerPrefs.SetString("KEY_PRODUCT_ID_IAP" + rIndex, receipts[rIndex].ProductID);
         }
     }
 
@@ -1178,8 +1176,7 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         int pboostCount = _playerPrefs.GetInt("PLAYER_PREMIUM_BOOST_INVENTORY_COUNT", 0);
         for (int i = 0; i < pboostCount; i++)
         {
-            mPlayerPremiumBoost boost = LoadPlayerPremiumBoost(i);
-            _playerPremiumBoostInventory.Add(boost);
+            _playerPremiumBoostInventory.Add(LoadPlayerPremiumBoost(i));
         }
         return _playerPremiumBoostInventory;
     }
@@ -1253,9 +1250,9 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         return _playerPrefs.GetBool("PMS_ANALYTICS_ENABLE", true);
     }
 
-    public void SetAnalyticsEnable(bool flag)
+    public void SetAnalyticsEnable(bool enabled)
     {
-        _playerPrefs.SetBool("PMS_ANALYTICS_ENABLE", flag);
+        _playerPrefs.SetBool("PMS_ANALYTICS_ENABLE", enabled);
     }
 
     public bool GetInterstatialsEnable()
@@ -1263,9 +1260,9 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         return _playerPrefs.GetBool("INTERSTATIALS_ENABLE", false);
     }
 
-    public void SetInterstatialsEnable(bool flag)
+    public void SetInterstatialsEnable(bool enabled)
     {
-        _playerPrefs.SetBool("INTERSTATIALS_ENABLE", flag);
+        _playerPrefs.SetBool("INTERSTATIALS_ENABLE", enabled);
     }
 
     public int GetSpinWheelTime()

@@ -56,10 +56,10 @@ public class rUnlockBarrierPatch : MonoBehaviour
 	private void Awake()
 	{
 		unlockBtnCoinImg.sprite = Singleton<cUtils>.Instance.GetCoinSprite();
-		unlockBarrierButton.onClick.AddListener(new UnityEngine.Events.UnityAction(UnlockBarrierButtonClicked));
-		instantUnlockButton.onClick.AddListener(new UnityEngine.Events.UnityAction(InstantUnlockButtonClicked));
-		reduceTimerButton.onClick.AddListener(new UnityEngine.Events.UnityAction(WatchAdButtonClicked));
-		removeButton.onClick.AddListener(new UnityEngine.Events.UnityAction(RemoveButtonClicked));
+		unlockBarrierButton.onClick.AddListener(UnlockBarrierButtonClicked);
+		instantUnlockButton.onClick.AddListener(InstantUnlockButtonClicked);
+		reduceTimerButton.onClick.AddListener(WatchAdButtonClicked);
+		removeButton.onClick.AddListener(RemoveButtonClicked);
 	}
 
 	private void UnlockBarrierButtonClicked()

@@ -31,8 +31,8 @@ public class rUnlockFarmPatch : MonoBehaviour
 	private void Awake()
 	{
 		coinImg.sprite = Singleton<cUtils>.Instance.GetCoinSprite();
-		unlockFarmPatchButton.onClick.AddListener(new UnityEngine.Events.UnityAction(UnlockFarmPatchButtonClicked));
-		unlockFarmPatchSuperCashButton.onClick.AddListener(new UnityEngine.Events.UnityAction(UnlockFarmPatchSuperCashButtonClicked));
+		unlockFarmPatchButton.onClick.AddListener(UnlockFarmPatchButtonClicked);
+		unlockFarmPatchSuperCashButton.onClick.AddListener(UnlockFarmPatchSuperCashButtonClicked);
 	}
 
 	public void SetUnlockCoinsCost(double unlockCost)
@@ -41,9 +41,9 @@ public class rUnlockFarmPatch : MonoBehaviour
 		costText.text = Singleton<cUtils>.Instance.GetUICurrency(unlockCost);
 	}
 
-	public void SetUnlockSuperCashCost(double unlockCost, bool showSuperCashButton)
+	public void SetUnlockSuperCashCost(double superCashCost, bool showSuperCashButton)
 	{
-		unlockSuperCashCost = unlockCost;
+		unlockSuperCashCost = superCashCost;
 		// Gem prices are shown as a raw number, unlike the formatted coin price.
 		superCashCostText.text = unlockSuperCashCost.ToString();
 		unlockFarmPatchSuperCashButton.gameObject.SetActive(showSuperCashButton);
@@ -61,8 +61,8 @@ public class rUnlockFarmPatch : MonoBehaviour
 		}
 		// Number of the farm being bought. For example, with 3 farms already in the region the
 		// event reads "Farm - <region>-4".
-		int num = Singleton<cPlayer>.Instance.GetPlayerFarms(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID).Count + 1;
-		string eventMessage = "Currency - Coins, Farm - " + Singleton<cGameplay>.Instance.CurrentRegionID + "-" + num;
+		int farmNumber = Singleton<cPlayer>.Instance.GetPlayerFarms(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID).Count + 1;
+		string eventMessage = "Currency - Coins, Farm - " + Singleton<cGameplay>.Instance.CurrentRegionID + "-" + farmNumber;
 		if (Singleton<cPlayer>.Instance.GetTotalCoins(Singleton<cPlayer>.Instance.CurrentSelectedContinentID) >= unlockCost)
 		{
 			Singleton<cGameplay>.Instance.UnlockFarmPatchUsingCoins(unlockCost);
@@ -80,8 +80,8 @@ public class rUnlockFarmPatch : MonoBehaviour
 	private void UnlockFarmPatchSuperCashButtonClicked()
 	{
 		Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.ButtonClick);
-		int num = Singleton<cPlayer>.Instance.GetPlayerFarms(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID).Count + 1;
-		string eventMessage = "Currency - Gems, Farm - " + Singleton<cGameplay>.Instance.CurrentRegionID + "-" + num;
+		int farmNumber = Singleton<cPlayer>.Instance.GetPlayerFarms(Singleton<cGameplay>.Instance.CurrentContinentID, Singleton<cGameplay>.Instance.CurrentRegionID).Count + 1;
+		string eventMessage = "Currency - Gems, Farm - " + Singleton<cGameplay>.Instance.CurrentRegionID + "-" + farmNumber;
 		if (Singleton<cPlayer>.Instance.SuperCash >= unlockSuperCashCost)
 		{
 			Singleton<cGameplay>.Instance.UnlockFarmPatchUsingSuperCash(unlockSuperCashCost);
@@ -100,10 +100,10 @@ public class rUnlockFarmPatch : MonoBehaviour
 		// The spawn position is overwritten just below. The arrow ends up 70 units above the
 		// button's anchor.
 		tutorialArrow = Object.Instantiate(Resources.Load("TutorialArrow", typeof(GameObject)) as GameObject, new Vector3(0f, 20f, 0f), Quaternion.identity, unlockFarmPatchButton.transform);
-		RectTransform component = tutorialArrow.GetComponent<RectTransform>();
-		component.localPosition = Vector3.zero;
-		component.anchoredPosition = Vector2.up * 70f;
-		Singleton<cAnimation>.Instance.PlayTutorialArrowAnimation(component);
+		RectTransform arrowRect = tutorialArrow.GetComponent<RectTransform>();
+		arrowRect.localPosition = Vector3.zero;
+		arrowRect.anchoredPosition = Vector2.up * 70f;
+		Singleton<cAnimation>.Instance.PlayTutorialArrowAnimation(arrowRect);
 	}
 
 	public void RemoveTutorialArrow()
