@@ -249,7 +249,7 @@ public class cGameplay : Singleton<cGameplay> {
             // A gap patch follows every fifth farm (5, 10, ... 25) but not farm 30. The gap is
             // skipped after the last farm while the barrier is still locked, because RemoveBarrier
             // adds it when the bridge opens.
-            if (playerFarm.FarmNumber % 5 == 0 && playerFarm.FarmNumber != 30) {
+            if (playerFarm.FarmNumber % 5 == 0 && playerFarm.FarmNumber != kGame.kMaxFarmCount) {
                 if (!(i == playerFarms.Count - 1 && !playerBarrierUnlock.IsUnlocked)) {
                     AddEmptyPatch();
                 }
@@ -272,7 +272,7 @@ public class cGameplay : Singleton<cGameplay> {
             unlockFarmPatchView.Open(unlockCost);
             // The buy button stays off at 30 farms, and while the only farm is still below level
             // 10.
-            if (playerFarms.Count >= 30 || (playerFarms.Count == 1 && farmPatchOneLevel < 10)) {
+            if (playerFarms.Count >= kGame.kMaxFarmCount || (playerFarms.Count == 1 && farmPatchOneLevel < 10)) {
                 SetUnlockFarmButtonActive(false);
             } else {
                 SetUnlockFarmButtonActive(true);
@@ -362,7 +362,7 @@ public class cGameplay : Singleton<cGameplay> {
             }
 
             // At one farm, buying waits on farm 1's level. At 30 farms the cap is reached.
-            if (numberOfFarmPatches == 1 || numberOfFarmPatches >= 30) {
+            if (numberOfFarmPatches == 1 || numberOfFarmPatches >= kGame.kMaxFarmCount) {
                 SetUnlockFarmButtonActive(false);
             }
 
@@ -508,13 +508,11 @@ public class cGameplay : Singleton<cGameplay> {
     }
 
     public Transform GetFarmPatchParent() {
-        Transform parent = gameplayView.GetFarmPatchParent().transform;
-        return parent;
+        return gameplayView.GetFarmPatchParent().transform;
     }
 
     public mFarm GetMFarmObject(mPlayerFarm playerFarmObject) {
-        mFarm farm = Singleton<cFarm>.Instance.GetFarmObject(playerFarmObject.FarmNumber, playerFarmObject.Level);
-        return farm;
+        return Singleton<cFarm>.Instance.GetFarmObject(playerFarmObject.FarmNumber, playerFarmObject.Level);
     }
     
     /// <summary>
@@ -522,15 +520,15 @@ public class cGameplay : Singleton<cGameplay> {
     /// coin check. The upgrade is saved before the coins are taken. FarmNumber - 1 is the farm's
     /// zero-based index.
     /// </summary>
-    public bool UpgradeFarm(mPlayerFarm playerFarmModel, int maxLevel, double upgradeCostMultiplier) {
-        if (playerFarmModel.Level + maxLevel > 800) {
-            maxLevel = 800 - playerFarmModel.Level;
+    public bool UpgradeFarm(mPlayerFarm playerFarmModel, int upgradeLevels, double upgradeCostMultiplier) {
+        if (playerFarmModel.Level + upgradeLevels > kGame.kMaxFarmLevel) {
+            upgradeLevels = kGame.kMaxFarmLevel - playerFarmModel.Level;
         }
-        double upgradeCost = Singleton<cFarm>.Instance.GetUpgradeCost(playerFarmModel.Level, maxLevel, playerFarmModel.FarmNumber, upgradeCostMultiplier);
+        double upgradeCost = Singleton<cFarm>.Instance.GetUpgradeCost(playerFarmModel.Level, upgradeLevels, playerFarmModel.FarmNumber, upgradeCostMultiplier);
         upgradeCost = Math.Floor(upgradeCost);
 
         if (Singleton<cPlayer>.Instance.GetTotalCoins(_currentContinentID) >= upgradeCost) {
-            Singleton<cPlayer>.Instance.UpdatePlayerFarm(_currentContinentID, _currentRegionID, (playerFarmModel.FarmNumber - 1), maxLevel);
+            Singleton<cPlayer>.Instance.UpdatePlayerFarm(_currentContinentID, _currentRegionID, (playerFarmModel.FarmNumber - 1), upgradeLevels);
             Singleton<cPlayer>.Instance.SubtractCoins(_currentContinentID, upgradeCost);
 
             eMissionEvents.UpdateUpgradeFarmMission(playerFarmModel.FarmNumber, playerFarmModel.Level);
@@ -589,9 +587,9 @@ public class cGameplay : Singleton<cGameplay> {
     /// <summary>
     /// Does nothing while the barrier patch is shown instead.
     /// </summary>
-    public void SetUnlockFarmButtonActive(bool flag) {
+    public void SetUnlockFarmButtonActive(bool interactable) {
         if (unlockFarmPatchView != null) {
-            unlockFarmPatchView.SetUnlockButtonActive(flag);
+            unlockFarmPatchView.SetUnlockButtonActive(interactable);
         }
     }
 
@@ -674,16 +672,16 @@ public class cGameplay : Singleton<cGameplay> {
 
     /// <param name="capacity">Capacity of the cart or tractor.</param>
     public double GetCollectedHarvest(double capacity) {
-        double collectedAmountTemp = capacity;
+        double amountTaken = capacity;
 
-        if (collectedAmountTemp > _collectedHarvest) {
-            collectedAmountTemp = _collectedHarvest;
+        if (amountTaken > _collectedHarvest) {
+            amountTaken = _collectedHarvest;
         }
-        _collectedHarvest -= collectedAmountTemp;
+        _collectedHarvest -= amountTaken;
 
         gameplayView.UpdateTractorHarvest(_collectedHarvest);
 
-        return collectedAmountTemp;
+        return amountTaken;
     }
 
     public bool CanCollectHarvest() {
@@ -725,8 +723,8 @@ public class cGameplay : Singleton<cGameplay> {
     /// fails.
     /// </summary>
     public bool UpgradeTractorLevel(int upgradeLevel) {
-        if (_tractor.Level + upgradeLevel > 2000) {
-            upgradeLevel = 2000 - _tractor.Level;
+        if (_tractor.Level + upgradeLevel > kGame.kMaxTractorLevel) {
+            upgradeLevel = kGame.kMaxTractorLevel - _tractor.Level;
         }
         bool success = false;
         double upgradeCost = Singleton<cTractor>.Instance.GetUpgradeCost(_tractor.Level, upgradeLevel, _tractorUpgradeCostMultiplier);
@@ -763,30 +761,30 @@ public class cGameplay : Singleton<cGameplay> {
         gameplayView.UpdateTractorCollectedAmount(collectedAmount);
         gameplayView.ManageTractorFillbar(false);
         if (tractorFarmIndex < farmPatchViews.Count && collectedAmount < GetTractorLoadCapacity()) {
-            double baseDistance = 0.994083046913147;
+            double baseDistance = cTractor.kFarmDistance;
             float dist = kDistanceToCover;
             if (tractorFarmIndex == 0) {
-                baseDistance = 0.998923659324646;
+                baseDistance = cTractor.kFirstFarmDistance;
                 _tractorWorkScale = 1f;
             } else if (tractorFarmIndex % 5 == 0) {
                 baseDistance *= 2;
                 dist *= 2;
             }
-            float tm = (float)Singleton<cTractor>.Instance.GetMovementTime(baseDistance, _tractor.MovementSpeed);
+            float movementTime = (float)Singleton<cTractor>.Instance.GetMovementTime(baseDistance, _tractor.MovementSpeed);
             if (tractorFarmIndex == 0) {
                 dist = -220;
             }
-            tm /= _tractorMovementBoost;
-            gameplayView.PlayTractorAnimation(dist, tm, 0, false, _tractorWorkScale);
+            movementTime /= _tractorMovementBoost;
+            gameplayView.PlayTractorAnimation(dist, movementTime, 0, false, _tractorWorkScale);
         } else if (tractorFarmIndex >= farmPatchViews.Count || collectedAmount >= GetTractorLoadCapacity()) {
             double dist = Singleton<cTractor>.Instance.GetDistance(tractorFarmIndex);
-            float tm = (float)Singleton<cTractor>.Instance.GetMovementTime(dist, _tractor.MovementSpeed);
-            float lts = (float)(collectedAmount / _tractor.LoadingSpeed);
+            float movementTime = (float)Singleton<cTractor>.Instance.GetMovementTime(dist, _tractor.MovementSpeed);
+            float loadingTime = (float)(collectedAmount / _tractor.LoadingSpeed);
 
-            tm /= _tractorMovementBoost;
-            lts /= _tractorLoadingBoost;
+            movementTime /= _tractorMovementBoost;
+            loadingTime /= _tractorLoadingBoost;
 
-            gameplayView.PlayTractorAnimation(-440, tm, lts, true, _tractorWorkScale);
+            gameplayView.PlayTractorAnimation(-440, movementTime, loadingTime, true, _tractorWorkScale);
         }
         gameplayView.SetTractorWorkScale(_tractorWorkScale);
     }
@@ -804,7 +802,7 @@ public class cGameplay : Singleton<cGameplay> {
 
         gameplayView.FillTractorFillbar(loadDuration);
 
-        StartCoroutine(DelayForSeconds(loadDuration));
+        StartCoroutine(LoadCartAfterDelay(loadDuration));
     }
 
     double _tractorLoadExpansionBoost = 1f;
@@ -815,7 +813,7 @@ public class cGameplay : Singleton<cGameplay> {
         return _tractor.Load * _tractorLoadExpansionBoost;
     }
 
-    public IEnumerator DelayForSeconds(float seconds) {
+    public IEnumerator LoadCartAfterDelay(float seconds) {
         yield return new WaitForSeconds(seconds / _tractorWorkScale);
 
         collectedAmount += amountToLoad;
@@ -905,9 +903,7 @@ public class cGameplay : Singleton<cGameplay> {
     public void MiniVanButtonClicked() {
         Singleton<cGameAudio>.Instance.PlaySFX(kAudio.SFX.ButtonClick);
 
-        bool userInput = StartMiniVan();
-
-        if (userInput) {
+        if (StartMiniVan()) {
             PMSServerController.SharedInstance().SendEvent(PMSEventName.TapShipping, CurrentRegionID.ToString() + " - Lvl " + _miniVan.Level);
         }
     }
@@ -920,7 +916,7 @@ public class cGameplay : Singleton<cGameplay> {
     public bool StartMiniVan() {
         RemoveMiniVanTutorialArrow();
         Singleton<cHUD>.Instance.RemoveTutorialStep(5);
-        bool userInput = true;
+        bool startedByTap = true;
 
         for (int i = 0; i < miniVansList.Count; i++) {
             if (_playerMiniVan.ManagerID == -1  && !miniVansList[i].isAnimating ) {
@@ -928,10 +924,10 @@ public class cGameplay : Singleton<cGameplay> {
             } else {
                 miniVansList[i].SetWorkScale(2f);
                 miniVansList[i].Apply2xEffect();
-                userInput = false;
+                startedByTap = false;
             }
         }
-        return userInput;
+        return startedByTap;
     }
 
     /// <summary>
@@ -953,11 +949,11 @@ public class cGameplay : Singleton<cGameplay> {
     /// the new level allows.
     /// </summary>
     public bool UpgradeMiniVanLevel(int upgradeLevel) {
-        if (_miniVan.Level + upgradeLevel > 2000) {
-            upgradeLevel = 2000 - _miniVan.Level;
+        if (_miniVan.Level + upgradeLevel > kGame.kMaxMiniVanLevel) {
+            upgradeLevel = kGame.kMaxMiniVanLevel - _miniVan.Level;
         }
         bool success = false;
-        double upgradeCost = Singleton<cMiniVan>.Instance.GetUpgradeCost(_miniVan.Level, upgradeLevel, _minivanUpgradeBoostMultiplier);
+        double upgradeCost = Singleton<cMiniVan>.Instance.GetUpgradeCost(_miniVan.Level, upgradeLevel, _minivanUpgradeCostMultiplier);
         upgradeCost = Math.Floor(upgradeCost);
         if (upgradeCost <= Singleton<cPlayer>.Instance.GetTotalCoins(_currentContinentID)) {
             Singleton<cPlayer>.Instance.UpgradeMiniVanLevel(_currentContinentID, _currentRegionID, upgradeLevel);
@@ -1019,10 +1015,10 @@ public class cGameplay : Singleton<cGameplay> {
         miniVanView.SetPositionOffset(miniVansList.Count);
         miniVanView.transform.localPosition += offset;
         if (miniVansList.Count > 0) {
-            MiniVan mv = miniVansList[0];
-            miniVanView.WalkingSpeed = mv.WalkingSpeed;
-            miniVanView.LoadingSpeed = mv.LoadingSpeed;
-            miniVanView.LoadExtension = mv.LoadExtension;
+            MiniVan firstVan = miniVansList[0];
+            miniVanView.WalkingSpeed = firstVan.WalkingSpeed;
+            miniVanView.LoadingSpeed = firstVan.LoadingSpeed;
+            miniVanView.LoadExtension = firstVan.LoadExtension;
         }
         miniVansList.Add(miniVanView);
     }
@@ -1031,7 +1027,7 @@ public class cGameplay : Singleton<cGameplay> {
     /// Needs at least one van; the arrow sits 80 units above the first van.
     /// </summary>
     public void AddMiniVanTutorialArrow() {
-        miniVanTutorialArrow = Instantiate(Resources.Load("TutorialArrow", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, miniVansList[0].transform) as GameObject;
+        miniVanTutorialArrow = Instantiate(Resources.Load("TutorialArrow", typeof(GameObject)) as GameObject, Vector3.zero, Quaternion.identity, miniVansList[0].transform);
         RectTransform rt = miniVanTutorialArrow.GetComponent<RectTransform>();
         rt.localPosition = Vector3.zero;
         rt.anchoredPosition = Vector2.up * 80f;
@@ -1091,14 +1087,14 @@ public class cGameplay : Singleton<cGameplay> {
     }
     #endregion
 
-    double _minivanUpgradeBoostMultiplier = 1f;
+    double _minivanUpgradeCostMultiplier = 1f;
     float _tractorMovementBoost = 1f;
     float _tractorLoadingBoost = 1f;
 
     double _tractorUpgradeCostMultiplier = 1f;
 
     public double GetMinivanUpgradeBoostMultiplier() {
-        return _minivanUpgradeBoostMultiplier;
+        return _minivanUpgradeCostMultiplier;
     }
 
     public double GetTractorUpgradeBoostMultiplier() {
@@ -1232,7 +1228,7 @@ public class cGameplay : Singleton<cGameplay> {
                 miniVansList[i].LoadExtension = 1;
                 miniVansList[i].LoadingSpeed = 1;
             }
-            _minivanUpgradeBoostMultiplier = 1;
+            _minivanUpgradeCostMultiplier = 1;
         }
     }
 
@@ -1270,7 +1266,7 @@ public class cGameplay : Singleton<cGameplay> {
             } else if(playerManager.BoostType == ManagerBoostType.UpgradeCost) {
                 // An UpgradeCost boost is a percent discount: a factor of 20 gives a multiplier of
                 // 0.8.
-                _minivanUpgradeBoostMultiplier = (100 - boostFactor) * 0.01;
+                _minivanUpgradeCostMultiplier = (100 - boostFactor) * 0.01;
             }
         } else if (playerManager.Type == ManagerType.Tractor) {
             if (playerManager.BoostType == ManagerBoostType.MovementSpeed) {
@@ -1474,13 +1470,13 @@ public class cGameplay : Singleton<cGameplay> {
         // while the view is above the scrollable amount. Otherwise each arrow shows when at least
         // one unit of room lies that way, and the up arrow also shows when value.y is 0.01 or
         // more.
-        if (scrollableAmount < 0.114285715f && value.y < scrollableAmount) {
+        if (scrollableAmount < kGame.kMinGameplayScrollableValue && value.y < scrollableAmount) {
             HideGameplayScrollArrows();
         } else {
             float upValue = value.y - scrollableAmount;
-            bool upButtonActive = value.y >= 0.01f || upValue >= 0.028571429f;
+            bool upButtonActive = value.y >= kGame.kMinGameplayButtonValue || upValue >= kGame.kGameplayRegionScrollOffset;
             float downValue = scrollableAmount - value.y;
-            bool downButtonActive = downValue >= 0.028571429f;
+            bool downButtonActive = downValue >= kGame.kGameplayRegionScrollOffset;
             ShowGameplayScrollArrows(upButtonActive, downButtonActive);
         }
     }
@@ -1498,7 +1494,7 @@ public class cGameplay : Singleton<cGameplay> {
     /// farms: (7 + 1) × 0.028571429 ≈ 0.229.
     /// </summary>
     private float GetGameplayScrollableAmount() {
-        return ((((float)farmPatchViews.Count) * 1.1666666f) + 1f) * 0.028571429f;
+        return ((farmPatchViews.Count * 1.1666666f) + 1f) * kGame.kGameplayRegionScrollOffset;
     }
     #endregion
 

@@ -12,8 +12,8 @@ public class cTractor : Singleton<cTractor>
     #region Constants
     // Distances of cGameplay.ManageTractorAnimation: to the first farm, then to each next one,
     // twice as far past every fifth farm (the gap patch).
-    private const double kFirstFarmDistance = 0.998923659324646;
-    private const double kFarmDistance = 0.994083046913147;
+    public const double kFirstFarmDistance = 0.998923659324646;
+    public const double kFarmDistance = 0.994083046913147;
     // Column of the tractor in the vehicle cost factors.
     private const int kCostColumn = 0;
     #endregion

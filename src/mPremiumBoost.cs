@@ -22,9 +22,9 @@ public class mPremiumBoost : IPremiumBoost
         Cost = 0f;
         Count = 1;
     }
-    public mPremiumBoost(int BoostID, BoostType type, float time, float multiplier, float cost, int count)
+    public mPremiumBoost(int id, BoostType type, float time, float multiplier, float cost, int count)
     {
-        this.ID = BoostID;
+        this.ID = id;
         this.Time = time;
         this.Type = type;
         this.Multiplier = multiplier;

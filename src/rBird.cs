@@ -20,10 +20,10 @@ public class rBird : MonoBehaviour
 
         sequence = DOTween.Sequence();
 
-        float randXDistance = UnityEngine.Random.Range(5f, 8f);
+        float flightTime = UnityEngine.Random.Range(5f, 8f);
         float randyMovement = UnityEngine.Random.Range(minyMovement, maxyMovement);
 
-        AnimateBird(new Vector3(-400, transform.localPosition.y + randyMovement), randXDistance);
+        AnimateBird(new Vector3(-400, transform.localPosition.y + randyMovement), flightTime);
 
     }
 

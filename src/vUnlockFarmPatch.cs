@@ -49,10 +49,10 @@ public class vUnlockFarmPatch
         patchRefs.SetUnlockSuperCashCost(superCashCost, !Singleton<cGameplay>.Instance.ExceedsLimitsToUnlockFarm(superCashCost));
     }
 
-    public void SetUnlockButtonActive(bool flag)
+    public void SetUnlockButtonActive(bool interactable)
     {
-        patchRefs.unlockFarmPatchButton.interactable = flag;
-        patchRefs.unlockFarmPatchSuperCashButton.interactable = flag;
+        patchRefs.unlockFarmPatchButton.interactable = interactable;
+        patchRefs.unlockFarmPatchSuperCashButton.interactable = interactable;
     }
 
     public void AddTutorialArrow()
