@@ -78,8 +78,8 @@ public class Farmer : MonoBehaviour
 			Remove2xEffect();
 			// Durations shrink with the boosts. For example, 4 s farming at boost 2 takes 2 s. The
 			// animator speed is set to the same boost so the clips keep pace.
-			float num = _farmingTime / _farmingSpeedBoost;
-			float num2 = (float)farmPatchView.FarmModel.WalkingTime / _walkingSpeedBoost;
+			float farmingDuration = _farmingTime / _farmingSpeedBoost;
+			float walkingDuration = (float)farmPatchView.FarmModel.WalkingTime / _walkingSpeedBoost;
 			// Captured once, so changing a boost mid-cycle only affects the next cycle.
 			float farmingAnimationSpeed = _farmingSpeedBoost;
 			float walkingAnimationSpeed = _walkingSpeedBoost;
@@ -91,7 +91,7 @@ public class Farmer : MonoBehaviour
 				animator.Play("WalkCycle");
 				animatorRectTransform.sizeDelta = new Vector2(72f, 92f);
 			})
-				.Append(base.transform.DOLocalMoveX(farmPosition + xPositionOffset, num2).SetEase(Ease.Linear))
+				.Append(base.transform.DOLocalMoveX(farmPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
 				.AppendCallback(delegate
 				{
 					animator.speed = farmingAnimationSpeed;
@@ -101,7 +101,7 @@ public class Farmer : MonoBehaviour
 					// play no particles.
 					isWorking = true;
 				})
-				.AppendInterval(num)
+				.AppendInterval(farmingDuration)
 				.Append(base.transform.DOScaleX(1f, 0f))
 				.AppendCallback(delegate
 				{
@@ -111,7 +111,7 @@ public class Farmer : MonoBehaviour
 					animator.Play("WalkCycleWithBag");
 					animatorRectTransform.sizeDelta = new Vector2(108f, 94f);
 				})
-				.Append(base.transform.DOLocalMoveX(cartPosition + xPositionOffset, num2).SetEase(Ease.Linear))
+				.Append(base.transform.DOLocalMoveX(cartPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
 				.AppendCallback(farmPatchView.AddHarvestToCart)
 				.Append(base.transform.DOScaleX(-1f, 0f))
 				.AppendCallback(delegate

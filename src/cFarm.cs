@@ -34,14 +34,14 @@ public class cFarm : Singleton<cFarm>
 
 	public double GetTotalExtraction(int farmNumber, int levelNumber, ContinentID continentID, RegionID regionID)
 	{
-		if (levelNumber > 800)
+		if (levelNumber > kGame.kMaxFarmLevel)
 		{
-			levelNumber = 800;
+			levelNumber = kGame.kMaxFarmLevel;
 		}
 
-		if (farmNumber > 30)
+		if (farmNumber > kGame.kMaxFarmCount)
 		{
-			farmNumber = 30;
+			farmNumber = kGame.kMaxFarmCount;
 		}
 
 		int levelIndex = levelNumber-1;
@@ -50,15 +50,12 @@ public class cFarm : Singleton<cFarm>
 		double workerCapacity = GetWorkerCapacity(farmIndex, farmLevel.WorkerCapacity, continentID, regionID);
 		double farmingSpeed = GetFarmingSpeed(workerCapacity);
 		double totalDistance = GetTotalDistance(farmLevel.WalkingTime, farmLevel.WalkingSpeed);
-		double totalExtraction =  (workerCapacity / ( (workerCapacity / farmingSpeed) + (totalDistance / farmLevel.WalkingSpeed) ) ) * farmLevel.FarmersCount;
-
-		return totalExtraction;
+		return (workerCapacity / ( (workerCapacity / farmingSpeed) + (totalDistance / farmLevel.WalkingSpeed) ) ) * farmLevel.FarmersCount;
 	}
 
 	public double GetTotalDistance (double walkingTime, int walkingSpeed)
 	{
-		double totalDistance = walkingTime * walkingSpeed;
-		return totalDistance;
+		return walkingTime * walkingSpeed;
 	}
 
 	public double GetWorkerCapacity(int farmIndex, double defaultWorkerCapacity)
@@ -70,8 +67,7 @@ public class cFarm : Singleton<cFarm>
 	public double GetWorkerCapacity(int farmIndex, double defaultWorkerCapacity, ContinentID continentID, RegionID regionID)
 	{
 		double farmCapacity = _farmCapacityList[farmIndex];
-		double workerCapacity = (farmCapacity * defaultWorkerCapacity) * Singleton<cPlayer>.Instance.GetRegionMultiplier (continentID, regionID);
-		return workerCapacity;
+		return (farmCapacity * defaultWorkerCapacity) * Singleton<cPlayer>.Instance.GetRegionMultiplier (continentID, regionID);
 	}
 
 	public double GetFarmingSpeed(double workerCapacity)
@@ -81,49 +77,46 @@ public class cFarm : Singleton<cFarm>
 
 	public mFarm GetFarmObject(int farmNumber, int levelNumber)
 	{
-		if (levelNumber > 800)
+		if (levelNumber > kGame.kMaxFarmLevel)
 		{
-			levelNumber = 800;
+			levelNumber = kGame.kMaxFarmLevel;
 		}
 
-		if (farmNumber > 30)
+		if (farmNumber > kGame.kMaxFarmCount)
 		{
-			farmNumber = 30;
+			farmNumber = kGame.kMaxFarmCount;
 		}
 
-		mFarm farm = new mFarm();
 		int levelIndex = levelNumber-1;
 		int farmIndex = farmNumber-1;
 		mFarm farmLevel = _farmLevelList[levelIndex];
-		farm = new mFarm(farmLevel);
+		mFarm farm = new mFarm(farmLevel);
 		farm.WorkerCapacity = GetWorkerCapacity(farmIndex, farm.WorkerCapacity);
 		farm.FarmingSpeed = GetFarmingSpeed(farm.WorkerCapacity);
 		return farm;
 	}
 
-	public double GetUpgradeCost(int currentLevel, int maxLevel, int farmNumber)
+	public double GetUpgradeCost(int currentLevel, int upgradeLevels, int farmNumber)
 	{
-		return GetUpgradeCost(currentLevel, maxLevel, farmNumber, 1d);
+		return GetUpgradeCost(currentLevel, upgradeLevels, farmNumber, 1d);
 	}
 
-	public double GetUpgradeCost(int currentLevel, int maxLevel, int farmNumber, double managerCostMultiplier)
+	public double GetUpgradeCost(int currentLevel, int upgradeLevels, int farmNumber, double managerCostMultiplier)
 	{
 		int levelIndex = currentLevel - 1;
 
-		int totalLevel = levelIndex + maxLevel;
+		int totalLevel = levelIndex + upgradeLevels;
 		if (totalLevel >= kGame.kMaxFarmLevel) {
 			totalLevel = kGame.kMaxFarmLevel-1;
 		}
 
-		const int kMaxFarmCount = 30;
-		if (farmNumber > kMaxFarmCount)
-			farmNumber = kMaxFarmCount;
+		if (farmNumber > kGame.kMaxFarmCount)
+			farmNumber = kGame.kMaxFarmCount;
 		
 		double cost = 0;
-		mCostFactors costFactors = null;
 		for (int i = levelIndex; i < totalLevel; i++) 
 		{
-			costFactors = Singleton<cUtils>.Instance.GetFarmCostFactor(_farmLevelList[i].Level);
+			mCostFactors costFactors = Singleton<cUtils>.Instance.GetFarmCostFactor(_farmLevelList[i].Level);
 			double unlockCost = GetFarmUnlockCost(farmNumber);
 			cost += costFactors.InitialCost[farmNumber-1] * unlockCost * System.Math.Pow(costFactors.CostMultiplier[farmNumber-1], _farmLevelList[i].Level);
 		}

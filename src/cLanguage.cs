@@ -45,23 +45,22 @@ public class cLanguage : Singleton<cLanguage>
     public override void Initialize()
     {
         this.LangDict = new Dictionary<string, Dictionary<string, object>>();
-        string name = this.defaultLanguage.ToString();
+        string languageName = this.defaultLanguage.ToString();
 
-        SystemLanguage language = Application.systemLanguage;
-        string language2 = Singleton<cMasterPrefs>.Instance.CurrentLanguage.ToString(); ;
-        bool flag = false;
-        foreach (object obj in Enum.GetValues(typeof(GameLanguage)))
+        SystemLanguage systemLanguage = Application.systemLanguage;
+        string savedLanguageName = Singleton<cMasterPrefs>.Instance.CurrentLanguage.ToString();
+        bool isSavedLanguageKnown = false;
+        foreach (GameLanguage gameLanguage in Enum.GetValues(typeof(GameLanguage)))
         {
-            int num = (int)obj;
-            if (((GameLanguage)num).ToString().Equals(language2))
+            if (gameLanguage.ToString().Equals(savedLanguageName))
             {
-                flag = true;
+                isSavedLanguageKnown = true;
                 break;
             }
         }
-        if (!flag)
+        if (!isSavedLanguageKnown)
         {
-            switch (language)
+            switch (systemLanguage)
             {
                 case SystemLanguage.English:
                     currentLanguage = GameLanguage.EN;
@@ -71,10 +70,10 @@ public class cLanguage : Singleton<cLanguage>
                     break;
             }
         }
-        name = Singleton<cMasterPrefs>.Instance.CurrentLanguage.ToString();
+        languageName = Singleton<cMasterPrefs>.Instance.CurrentLanguage.ToString();
         try
         {
-            this.currentLanguage = (GameLanguage)Enum.Parse(typeof(GameLanguage), name);
+            this.currentLanguage = (GameLanguage)Enum.Parse(typeof(GameLanguage), languageName);
         }
         catch (Exception)
         {
@@ -88,29 +87,29 @@ public class cLanguage : Singleton<cLanguage>
     {
         TextAsset textAsset = null;
         StreamReader streamReader = null;
-        string text = string.Empty;
+        string languageData = string.Empty;
         string pathForDownloadedLanguageFile = GetPathForDownloadedLanguageFile();
         if (File.Exists(pathForDownloadedLanguageFile))
         {
             Debug.Log("Loading language file from download");
             streamReader = File.OpenText(pathForDownloadedLanguageFile);
-            text = streamReader.ReadToEnd();
+            languageData = streamReader.ReadToEnd();
             streamReader.Close();
-            text = text.Replace("\\r\\n", "\n");
-            text = text.Replace("\\t", "\t");
-            text = text.Replace("\"", string.Empty);
-            text = string.Format("{0}", text);
-            text = text.Replace("\\\\", "\\");
+            languageData = languageData.Replace("\\r\\n", "\n");
+            languageData = languageData.Replace("\\t", "\t");
+            languageData = languageData.Replace("\"", string.Empty);
+            languageData = string.Format("{0}", languageData);
+            languageData = languageData.Replace("\\\\", "\\");
         }
         else
         {
             textAsset = (Resources.Load("LanguageFile") as TextAsset);
-            text = textAsset.text;
+            languageData = textAsset.text;
             Debug.Log("Loading language file from resources");
         }
         try
         {
-            this.LoadLanguageData(text);
+            this.LoadLanguageData(languageData);
         }
         catch (Exception ex)
         {
@@ -136,12 +135,12 @@ public class cLanguage : Singleton<cLanguage>
 
     public static string GetPathForDownloadedLanguageFile()
     {
-        string text = Application.temporaryCachePath;
-        if (text.Equals(string.Empty))
+        string directory = Application.temporaryCachePath;
+        if (directory.Equals(string.Empty))
         {
-            text = Application.persistentDataPath;
+            directory = Application.persistentDataPath;
         }
-        return text + "/" + kLanguage.kLanguageFileName;
+        return directory + "/" + kLanguage.kLanguageFileName;
     }
 
     private void LoadLanguageData(string data)
@@ -156,38 +155,38 @@ public class cLanguage : Singleton<cLanguage>
             Debug.Log("LanguageFile data not readable");
             return;
         }
-        string[] array = stringReader.ReadLine().Split(new char[]
+        string[] headerColumns = stringReader.ReadLine().Split(new char[]
         {
             '\t'
         });
-        string text = null;
-        string text2;
-        while ((text2 = stringReader.ReadLine()) != null)
+        string previousLine = null;
+        string line;
+        while ((line = stringReader.ReadLine()) != null)
         {
-            if (text2.IndexOf('\t') == -1)
+            if (line.IndexOf('\t') == -1)
             {
-                throw new Exception("Invalid language dictionary\n" + text + " }{ " + text);
+                throw new Exception("Invalid language dictionary\n" + previousLine + " }{ " + previousLine);
             }
-            text = text2;
-            string[] array2 = text2.Split(new char[]
+            previousLine = line;
+            string[] columns = line.Split(new char[]
             {
                 '\t'
             });
             Dictionary<string, object> dictionary = new Dictionary<string, object>();
-            for (int i = 1; i < array2.Length && i < array.Length; i++)
+            for (int i = 1; i < columns.Length && i < headerColumns.Length; i++)
             {
-                if (array[i].Equals(this.currentLanguage.ToString()))
+                if (headerColumns[i].Equals(this.currentLanguage.ToString()))
                 {
-                    string text3 = array2[i];
-                    if (text3.Equals(string.Empty))
+                    string translation = columns[i];
+                    if (translation.Equals(string.Empty))
                     {
-                        text3 = array2[1];
+                        translation = columns[1];
                     }
-                    text3 = text3.Replace("\\n", "\n");
-                    dictionary["string"] = text3;
+                    translation = translation.Replace("\\n", "\n");
+                    dictionary["string"] = translation;
                 }
             }
-            this.LangDict[array2[0]] = dictionary;
+            this.LangDict[columns[0]] = dictionary;
         }
         stringReader.Close();
     }
@@ -250,9 +249,9 @@ public class cLanguage : Singleton<cLanguage>
 
     public void SetLanguage(int index)
     {
-        if (this.currentLanguage != (GameLanguage)Enum.ToObject(typeof(GameLanguage), index))
+        if (this.currentLanguage != (GameLanguage)index)
         {
-            this.currentLanguage = (GameLanguage)Enum.ToObject(typeof(GameLanguage), index);
+            this.currentLanguage = (GameLanguage)index;
             Singleton<cMasterPrefs>.Instance.CurrentLanguage = this.CurrentLanguage;
             this.LoadLocalizationFile();
         }

@@ -47,47 +47,47 @@ public class cLocalNotification : Singleton<cLocalNotification>
     {
         // 14400 s is 4 hours. The amount shown is the idle rate times this delay, e.g. 2.5 per
         // second × 14400 = 36000.
-        float day = 14400.0f;
+        float delay = 14400.0f;
         string title = Application.productName;
         // The idle cash value is treated as a per-second rate, because it is multiplied by a delay
         // in seconds.
         double cash = Singleton<cPlayer>.Instance.GetIdleCash();
-        string coins = Singleton<cUtils>.Instance.GetUICurrency(cash * day);
+        string coins = Singleton<cUtils>.Instance.GetUICurrency(cash * delay);
         string message = string.Format("Howdy! Come spend your ${0}", coins);
 
-        CreateLocalNotification(title, message, day);
+        CreateLocalNotification(title, message, delay);
     }
 
     void CreateDay1Notification()
     {
         // 86400 s is one day.
-        float day = 86400.0f;
+        float delay = 86400.0f;
         string title = Application.productName;
         double cash = Singleton<cPlayer>.Instance.GetIdleCash();
-        string coins = Singleton<cUtils>.Instance.GetUICurrency(cash * day);
+        string coins = Singleton<cUtils>.Instance.GetUICurrency(cash * delay);
         string message = string.Format("Your farmers have been hard at work! come collect your ${0}", coins);
 
-        CreateLocalNotification(title, message, day);
+        CreateLocalNotification(title, message, delay);
     }
 
     void CreateDay3Notification()
     {
         // 259200 s is three days.
-        float day = 259200.0f;
+        float delay = 259200.0f;
         string title = Application.productName;
         string message = "Hey Boss! It’s getting lonely in here!";
 
-        CreateLocalNotification(title, message, day);
+        CreateLocalNotification(title, message, delay);
     }
 
     void CreateDay7Notification()
     {
         // 604800 s is seven days.
-        float day = 604800.0f;
+        float delay = 604800.0f;
         string title = Application.productName;
         string message = "Howdy Boss! We’ve been missing you!";
 
-        CreateLocalNotification(title, message, day);
+        CreateLocalNotification(title, message, delay);
     }
     
     void CreateBridgeUnlockNotification()
@@ -179,9 +179,9 @@ public class cLocalNotification : Singleton<cLocalNotification>
     {
         double idleCash = Singleton<cPlayer>.Instance.GetIdleCash(continentID, regionID);
         // Three days (259200 s) of idle income, e.g. a rate of 2 adds 518400.
-        double intunedCash = 259200 * idleCash; // 3 day max        
+        double maxOfflineCash = kGame.kMaxOfflineTime * idleCash; // 3 day max        
 
-        return Singleton<cPlayer>.Instance.GetTotalCoins(continentID) + intunedCash;
+        return Singleton<cPlayer>.Instance.GetTotalCoins(continentID) + maxOfflineCash;
     }
 
     void CreateLocalNotification(string title, string message, float seconds)
@@ -203,8 +203,8 @@ public class cLocalNotification : Singleton<cLocalNotification>
         setRepeating(false).
         setAutoCancel(true).
         setColor("#FFFFFF00").
-        setSmallIcon("ic_stat_sheep").
-        setLargeIcon("ic_launcher");
+        setSmallIcon(kLocalNotification.SmallIconName).
+        setLargeIcon(kLocalNotification.LargeIconName);
 
         AndroidNotifications.scheduleNotification(notificationBuilder.build());
     }

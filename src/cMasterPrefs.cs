@@ -285,12 +285,12 @@ public class cMasterPrefs : Singleton<cMasterPrefs>
         Dictionary<string, mManagerCount> playerManagerCountDictionary = new Dictionary<string, mManagerCount>();
         for (int mIndex = 0; mIndex < mDictionaryCount; mIndex++)
         {
-            mManagerCount mManagercount = new mManagerCount();
+            mManagerCount managerCount = new mManagerCount();
             string key = _playerPrefs.GetString("PLAYER_MANAGERSCOUNT_KEY_CONTINENT_REGION_ID" + mIndex, string.Empty);
-            mManagercount.FarmManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT" + mIndex, mManagercount.FarmManagerCount);
-            mManagercount.TractorManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT" + mIndex, mManagercount.TractorManagerCount);
-            mManagercount.MinivanManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT" + mIndex, mManagercount.MinivanManagerCount);
-            playerManagerCountDictionary.Add(key, mManagercount);
+            managerCount.FarmManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_FARM_COUNT" + mIndex, managerCount.FarmManagerCount);
+            managerCount.TractorManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_TRACTOR_COUNT" + mIndex, managerCount.TractorManagerCount);
+            managerCount.MinivanManagerCount = _playerPrefs.GetInt("PLAYER_MANAGERSCOUNT_KEY_MINIVAN_COUNT" + mIndex, managerCount.MinivanManagerCount);
+            playerManagerCountDictionary.Add(key, managerCount);
         }
         return playerManagerCountDictionary;
     }

@@ -29,8 +29,8 @@ public class cUtils : Singleton<cUtils> {
 
     List<string> _CurrencyNames;
 
-    List<mCostFactors> _costMultiplier;
-    List<mCostFactors> _farmCostMultiplier;
+    List<mCostFactors> _vehicleCostFactors;
+    List<mCostFactors> _farmCostFactors;
 
     private Sprite _tractorLoad;
     private Sprite _tractorLoadingSpeed;
@@ -72,8 +72,8 @@ public class cUtils : Singleton<cUtils> {
     public void Open() {
         _gameTimerRoutine = StartCoroutine(StartGameTimer());
 
-        _costMultiplier = cEconomyReader.Instance.TractorMinivanCostFactorList;
-        _farmCostMultiplier = cEconomyReader.Instance.FarmCostFactorList;
+        _vehicleCostFactors = cEconomyReader.Instance.TractorMinivanCostFactorList;
+        _farmCostFactors = cEconomyReader.Instance.FarmCostFactorList;
         // Reopening drops all cached sprites.
         _spriteDictionary = new Dictionary<string, Sprite>();
     }
@@ -303,10 +303,10 @@ public class cUtils : Singleton<cUtils> {
     /// earlier tiers win on overlap. Returns null if no tier matches.
     /// </summary>
     public mCostFactors GetCostFactor(int level) {
-        for (int i = 0; i < _costMultiplier.Count; i++) {
+        for (int i = 0; i < _vehicleCostFactors.Count; i++) {
 
-            if (_costMultiplier[i].StartLevel <= level && _costMultiplier[i].EndLevel >= level) {
-                return _costMultiplier[i];
+            if (_vehicleCostFactors[i].StartLevel <= level && _vehicleCostFactors[i].EndLevel >= level) {
+                return _vehicleCostFactors[i];
             }
         }
 
@@ -314,10 +314,10 @@ public class cUtils : Singleton<cUtils> {
     }
 
     public mCostFactors GetFarmCostFactor(int level) {
-        for (int i = 0; i < _farmCostMultiplier.Count; i++) {
+        for (int i = 0; i < _farmCostFactors.Count; i++) {
 
-            if (_farmCostMultiplier[i].StartLevel <= level && _farmCostMultiplier[i].EndLevel >= level) {
-                return _farmCostMultiplier[i];
+            if (_farmCostFactors[i].StartLevel <= level && _farmCostFactors[i].EndLevel >= level) {
+                return _farmCostFactors[i];
             }
         }
 

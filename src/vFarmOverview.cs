@@ -34,8 +34,8 @@ public class vFarmOverview
 	{
 		if (Singleton<cMasterPrefs>.Instance.GetFirstTimeManagersBoosted())
 		{
-			Sprite missionIcon = Resources.Load("MissionIcon_8", typeof(Sprite)) as Sprite;
-			Sprite videoIcon = Resources.Load("videoIcon", typeof(Sprite)) as Sprite;
+			Sprite missionIcon = Resources.Load<Sprite>("MissionIcon_8");
+			Sprite videoIcon = Resources.Load<Sprite>("videoIcon");
 
 			Singleton<cCommonDialog>.Instance.ShowCommonDialog("Boost Managers", "Boosting Managers gives you a massive Income Uplift",
 				missionIcon, "Boost Managers", videoIcon, null, delegate
