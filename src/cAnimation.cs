@@ -59,8 +59,7 @@ public class cAnimation : Singleton<cAnimation>
     /// </summary>
     public void PlayTutorialArrowAnimation(RectTransform arrow)
     {
-        float baseY = arrow.localPosition.y;
-        PlayArrowBob(arrow, baseY);
+        PlayArrowBob(arrow, arrow.localPosition.y);
     }
     #endregion
 
