@@ -48,7 +48,7 @@ public class BoostAnimation : MonoBehaviour
 
 	private void AnimationEnded()
 	{
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 
 	/// <summary>

@@ -23,7 +23,7 @@ public class CoinFloatAnimation : MonoBehaviour
 	public void PlayAnimation()
 	{
 		// Nothing moves until this is called. The object destroys itself after animationTime.
-		DOTween.Sequence().Append(base.transform.DOLocalMoveY(endYPosition, animationTime).SetEase(Ease.Linear)).AppendCallback(DestoryGameObject);
+		DOTween.Sequence().Append(transform.DOLocalMoveY(endYPosition, animationTime).SetEase(Ease.Linear)).AppendCallback(DestoryGameObject);
 	}
 
 	public void SetData(double coins, int multiplier)
@@ -37,6 +37,6 @@ public class CoinFloatAnimation : MonoBehaviour
 
 	private void DestoryGameObject()
 	{
-		Object.Destroy(base.gameObject);
+		Object.Destroy(gameObject);
 	}
 }

@@ -85,13 +85,13 @@ public class Farmer : MonoBehaviour
 			float walkingAnimationSpeed = _walkingSpeedBoost;
 			// A zero-length X scale of -1 flips the facing instantly, at this point in the
 			// sequence.
-			currentSequence = DOTween.Sequence().AppendInterval(timeOffset).Append(base.transform.DOScaleX(-1f, 0f)).AppendCallback(delegate
+			currentSequence = DOTween.Sequence().AppendInterval(timeOffset).Append(transform.DOScaleX(-1f, 0f)).AppendCallback(delegate
 			{
 				animator.speed = walkingAnimationSpeed;
 				animator.Play("WalkCycle");
 				animatorRectTransform.sizeDelta = new Vector2(72f, 92f);
 			})
-				.Append(base.transform.DOLocalMoveX(farmPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
+				.Append(transform.DOLocalMoveX(farmPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
 				.AppendCallback(delegate
 				{
 					animator.speed = farmingAnimationSpeed;
@@ -102,7 +102,7 @@ public class Farmer : MonoBehaviour
 					isWorking = true;
 				})
 				.AppendInterval(farmingDuration)
-				.Append(base.transform.DOScaleX(1f, 0f))
+				.Append(transform.DOScaleX(1f, 0f))
 				.AppendCallback(delegate
 				{
 					isWorking = false;
@@ -111,9 +111,9 @@ public class Farmer : MonoBehaviour
 					animator.Play("WalkCycleWithBag");
 					animatorRectTransform.sizeDelta = new Vector2(108f, 94f);
 				})
-				.Append(base.transform.DOLocalMoveX(cartPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
+				.Append(transform.DOLocalMoveX(cartPosition + xPositionOffset, walkingDuration).SetEase(Ease.Linear))
 				.AppendCallback(farmPatchView.AddHarvestToCart)
-				.Append(base.transform.DOScaleX(-1f, 0f))
+				.Append(transform.DOScaleX(-1f, 0f))
 				.AppendCallback(delegate
 				{
 					// Cleared before the restart so the recursive call is accepted. During the
